@@ -1,0 +1,57 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using IxviDor.Main.ViewModels;
+using IxviDor.Main.Models.Views;
+
+namespace IxviDor.Main.Views.Sections.ProductSelector;
+
+public partial class Base : AbstractSection
+{
+    public Base()
+    {
+        InitializeComponent();
+
+        // Each button only passes its product key string to SetActiveProduct. Changing a string
+        // changes what that call receives.
+        var addProductButton = new Items.Button();
+        addProductButton.SetContent(new Image
+        {
+            Source = (ImageSource)Application.Current.FindResource("ProductSelectorESign"),
+        });
+        addProductButton.Margin = new Thickness(0, 0, 30, 50);
+        addProductButton.OnClick((_, _) =>
+        {
+            Section.GetInstance().SetActiveProduct("ESIGN");
+        });
+
+        ProductLinkStackPanel.Children.Add(addProductButton);
+
+        var mc55TouchPro = new Items.Button();
+        mc55TouchPro.SetContent(new Image
+        {
+            Source = (ImageSource)Application.Current.FindResource("ProductSelectorMc55TouchS"),
+        });
+        mc55TouchPro.Margin = new Thickness(0, 0, 30, 50);
+        mc55TouchPro.OnClick((_, _) =>
+        {
+            Section.GetInstance().SetActiveProduct("MC55TOUCH_PRO");
+        });
+
+        ProductLinkStackPanel.Children.Add(mc55TouchPro);
+    }
+
+    public override void Activate(ViewContext context)
+    {
+        base.Activate(context);
+        // Showing the selector clears any active product, after the base call has placed this
+        // view.
+        Section.GetInstance().SetActiveProduct(null);
+    }
+
+    public override AbstractSection DuplicateStateful()
+    {
+        // This section holds no state, so a new instance is its duplicate.
+        return new Base();
+    }
+}

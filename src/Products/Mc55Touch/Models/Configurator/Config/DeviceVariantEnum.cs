@@ -1,0 +1,12 @@
+namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
+{
+    public enum DeviceVariantEnum
+    {
+        /// <summary>
+        /// The values start at 101, so they do not overlap the other DeviceVariantEnum values (10
+        /// to 51).
+        /// </summary>
+        DEFAULT = 101,
+        DEFAULT_WITH_SIREN = 102
+    }
+}
