@@ -10,11 +10,35 @@ namespace IxviDor.Main.ViewModels.Sections.Configurator;
 /// <summary>
 /// Builds a 25 by 25 grid of colour buttons. SelectedColor holds the last one clicked.
 /// </summary>
-public class SelectColorFromPicker
+public class SelectColorFromPicker : StackPanel, SelectColorInterface
 {
     private List<Button> buttons = new();
 
     public Color SelectedColor { get; private set; }
+
+    /// <summary>
+    /// Starts with the given colour selected, so saving without a click keeps it.
+    /// </summary>
+    public SelectColorFromPicker(Color selectedColor)
+    {
+        SelectedColor = selectedColor;
+        AddTo(this);
+    }
+
+    public Color GetSelectedColor()
+    {
+        return SelectedColor;
+    }
+
+    public void Hide()
+    {
+        Visibility = Visibility.Collapsed;
+    }
+
+    public void Show()
+    {
+        Visibility = Visibility.Visible;
+    }
 
     public void AddTo(StackPanel stackPanel)
     {

@@ -4,6 +4,8 @@ using System.Windows.Media;
 
 namespace IxviDor.Main.Views.Items.Form
 {
+    using Button = System.Windows.Controls.Button;
+
     public partial class LabeledTextBox : UserControl
     {
         private Button helpButton;
