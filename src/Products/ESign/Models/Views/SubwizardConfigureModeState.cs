@@ -3,49 +3,49 @@ using IxviDor.Main.Models.Configurator.Config;
 
 namespace IxviDor.Products.ESign.Models.Views
 {
-    public class SubwizardConfigureModeState
+    /// <summary>
+    /// Keeps one colour per stage. The list only grows, so lowering AmountOfStages keeps the extra
+    /// colours for a later increase.
+    /// </summary>
+    public class SubwizardConfigureModeState : WizardPopupStateInterface
     {
-        public int AmountOfStages;
-        public int MaxAmountOfStages;
-        private readonly Color _defaultColor;
-        public int ColorMode;
+        public int AmountOfStages { get; set; }
+        private Color defaultColor;
+        private List<Color> colors = new List<Color>();
 
-        public SubwizardConfigureModeState(int maxAmountOfStages, Color defaultColor)
+        public SubwizardConfigureModeState(int amountOfStages, Color defaultColor)
         {
-            MaxAmountOfStages = maxAmountOfStages;
-            _defaultColor = defaultColor;
-            // The list is sized to the maximum, so any slider value up to it has a colour entry.
-            ClearColors(MaxAmountOfStages);
+            this.defaultColor = defaultColor;
+            AmountOfStages = amountOfStages;
+        }
+
+        private void UpdateColors()
+        {
+            // Example: 3 stored colours and 5 stages add two copies of the default colour.
+            for (int i = colors.Count; i < AmountOfStages ; i++)
+            {
+                colors.Add(defaultColor.Duplicate());
+            }
+        }
+
+        public List<Color> GetColors()
+        {
+            UpdateColors();
+            return colors.GetRange(0, AmountOfStages);
         }
 
         public SubwizardConfigureModeState Duplicate()
         {
-            // The copy gets its own list, so replacing or clearing entries on one state does not
-            // touch the other.
-            var newState = (SubwizardConfigureModeState)MemberwiseClone();
-            newState._colors = new List<Color>(_colors);
-            return newState;
-        }
-
-        private List<Color> _colors;
-
-        public List<Color> GetColors()
-        {
-            return _colors;
-        }
-
-        /// <summary>
-        /// Each stage gets its own new Color built from the default's components. Set on one stage
-        /// then changes neither the default nor other stages.
-        /// </summary>
-        public void ClearColors(int amountOfStages)
-        {
-            _colors = new List<Color>();
-            for (var i = 0; i < amountOfStages;
-                 i++)
-                _colors.Add(new Color(_defaultColor.GetRed(),
-                    _defaultColor.GetGreen(),
-                    _defaultColor.GetBlue()));
+            // MemberwiseClone shares defaultColor. The colour list is copied element by element,
+            // so edits to the copy stay separate.
+            SubwizardConfigureModeState duplicate = (SubwizardConfigureModeState)MemberwiseClone();
+            List<Color> colorDuplicates = new List<Color>();
+            foreach (Color color in colors)
+            {
+                colorDuplicates.Add(color.Duplicate());
+            }
+            duplicate.colors = colorDuplicates;
+            return duplicate;
         }
     }
 }

@@ -5,6 +5,8 @@ using IxviDor.Products.ESign.ViewModels.Sections;
 
 namespace IxviDor.Products.ESign.Models.Views
 {
+    using Device = IxviDor.Products.ESign.Models.Configurator.Config.Device;
+
     /// <summary>
     /// Splits the device's segments between a primary and a secondary mode. The secondary mode is
     /// capped at SegmentCount - 1, so the primary always keeps at least one segment.
@@ -68,7 +70,7 @@ namespace IxviDor.Products.ESign.Models.Views
             secondaryModeState.fillingLevelPopupState.Color1 = Color.GetDefaultRed();
             secondaryModeState.fillingLevelPopupState.Color2 = Color.GetDefaultGreen();
 
-            DeviceSelector deviceSelector = new DeviceSelector(DeviceVariantEnum.V9);
+            DeviceSelector deviceSelector = new DeviceSelector(DeviceVariantEnum.NINE_SEGMENTS);
             Device = deviceSelector.GetSelected();
         }
 

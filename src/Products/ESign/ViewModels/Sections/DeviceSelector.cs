@@ -9,15 +9,15 @@ namespace IxviDor.Products.ESign.ViewModels.Sections
         public Select View { get; }
 
         /// <summary>
-        /// An Unset variant or a null colour falls back to the device defaults before the initial
+        /// An UNDEFINED variant or a null colour falls back to the device defaults before the initial
         /// index is looked up.
         /// </summary>
-        public DeviceSelector(DeviceVariantEnum selectedVariant = DeviceVariantEnum.Unset, string color = null)
+        public DeviceSelector(DeviceVariantEnum selectedVariant = DeviceVariantEnum.UNDEFINED, string color = null)
         {
             DeviceVariantEnum variant = selectedVariant;
             var names = DeviceModel.GetNames().ConvertAll(input => new IxviDor.Main.Models.Views.SelectItem(input, true));
 
-            if (variant == DeviceVariantEnum.Unset)
+            if (variant == DeviceVariantEnum.UNDEFINED)
             {
                 variant = DeviceModel.DefaultVariant;
             }

@@ -87,13 +87,13 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
                 ),
                 new DeviceVariant(
                     DeviceVariantEnum.NINE_SEGMENTS,
-                    Properties.Resources.Device_ArtNr_6SegmentsWhite,
+                    Properties.Resources.Device_ArtNr_9SegmentsWhite,
                     Properties.Resources.Device_Name_9SegmentsWhite,
                     Device.COLOR_WHITE
                 ),
                 new DeviceVariant(
                     DeviceVariantEnum.NINE_SEGMENTS_WITH_SIREN,
-                    Properties.Resources.Device_ArtNr_6SegmentsWhiteWithSiren,
+                    Properties.Resources.Device_ArtNr_9SegmentsWhiteWithSiren,
                     Properties.Resources.Device_Name_9SegmentsWhiteWithSiren,
                     Device.COLOR_WHITE
                 ),

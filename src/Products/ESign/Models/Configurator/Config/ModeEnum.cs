@@ -8,6 +8,10 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
         /// <summary>
         /// The values are not contiguous. 3 is unassigned and INDIVIDUAL is 4.
         /// </summary>
-        INDIVIDUAL = 4
+        INDIVIDUAL = 4,
+        /// <summary>
+        /// No mode chosen.
+        /// </summary>
+        UNDEFINED = -1
     }
 }

@@ -1,4 +1,3 @@
-using PdfSharp.Xps;
 using System.Runtime.Serialization.Json;
 using System.Runtime.Serialization;
 using IxviDor.Main.Models.Utilities;

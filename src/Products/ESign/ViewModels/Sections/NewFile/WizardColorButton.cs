@@ -1,54 +1,51 @@
 using System;
 using System.Windows;
-using IxviDor.Main.Models.Configurator.Config;
 using IxviDor.Main.Views;
 using IxviDor.Main.Views.Items;
-using IxviDor.Main.Views.Items.Form;
+using IxviDor.Main.Views.Items.Popup;
+using IxviDor.Main.Views.Sections.Configurator;
+using IxviDor.Main.ViewModels;
+using IxviDor.Main.Models.Configurator.Config;
 using IxviDor.Properties;
+using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
 {
     public class WizardColorButton
     {
-        public ColoredButton Build(Color color, Action<Color> callback)
-        {
-            // Fall back to the hex code when the colour has no display name.
-            var name = color.GetGuiName();
-            name ??= color.GetHexadecimalCode();
-
-            // The dialog edits this view model. The callback gets its colour when the dialog
-            // closes.
-            var colorViewModel = new ColorViewModel(color, false);
-
-            var coloredButton = new ColoredButton(
-                GetButtonContent(name),
-                color,
-                () =>
-                {
-                    new Dialog().Show(
-                        title: Resources.SectionNewFile_WizardFillingLevel_SelectColorDialog_Headline,
-                        width: 430 + 30,
-                        height: 290 + 90,
-                        closeCallBack: () => callback(colorViewModel.GetColor()),
-                        content: new Wrapping(new ColorSelection(colorViewModel, color => color, color => color))
-                    );
-                }
-            );
-
-            return coloredButton;
-        }
-
         /// <summary>
-        /// The label is not hit-test visible, so clicks pass through to the ColoredButton and open
-        /// the dialog.
+        /// Builds a 40×40 colour swatch that opens a colour picker. A chosen colour is passed to
+        /// saveAction.
         /// </summary>
-        private static Button GetButtonContent(string content)
+        public ColoredButton Build(Color color, Action<Color> saveAction)
         {
-            var button = new Button();
-            button.SetContent(content);
-            button.HorizontalAlignment = HorizontalAlignment.Center;
+            ColoredButton button = new ColoredButton();
+            button.SetBackground(color);
+            button.Height = 40;
+            button.Width = 40;
+            button.SetContent("");
             button.VerticalAlignment = VerticalAlignment.Center;
-            button.IsHitTestVisible = false;
+            button.HorizontalAlignment = HorizontalAlignment.Center;
+            button.OnClick((_, _) =>
+            {
+                var popup = new PopupBase(420, 430, Resources.SectionConfigurator_SelectColorPopup_Title, Section.GetInstance().Context);
+                // The picker opens on the colour passed to Build.
+                var selectColorView = new SelectColorPopup(color);
+                selectColorView.OnSave((_, _) =>
+                {
+                    Color selectedColor = selectColorView.GetSelectedColor();
+                    // A null selection skips saveAction. The popup closes either way.
+                    if (selectedColor != null)
+                    {
+                        saveAction(selectedColor);
+                        button.SetBackground(color);
+                    }
+                    popup.Close();
+                });
+                popup.AddContent(selectColorView);
+                Section.GetInstance().Context.PopupContent = popup;
+            });
 
             return button;
         }

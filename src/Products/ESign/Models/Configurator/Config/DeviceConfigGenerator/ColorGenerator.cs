@@ -1,4 +1,3 @@
-using IxviDor.Main.Exceptions;
 using IxviDor.Main.Models.Configurator.Config;
 using Device_Color = IxviDor.Products.ESign.Models.Device.Config.Color;
 

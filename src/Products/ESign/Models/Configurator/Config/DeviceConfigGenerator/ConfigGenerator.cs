@@ -27,29 +27,29 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
         }
 
         //Erstellt das passende Config-Objekt. Vererbende Objekt müssen dieses Objekt nur noch befüllen.
-        protected Device.Config.Config Create() {
+        protected Models.Device.Config.Config Create() {
             // The last flag is true only when a single state is shown and light effects are not
             // animated.
-            return new Device.Config.Config(config.GetDevice().SegmentCount,
+            return new Models.Device.Config.Config(config.GetDevice().SegmentCount,
                 config.GetDevice().HasSound,
                 config.GetDevice().GetColor(),
                 config.IsUpsideDown,
                 !this.ShowAllStates && !AnimateLightEffects);
         }
 
-        public Device.Config.Config Generate()
+        public Models.Device.Config.Config Generate()
         {
-            Device.Config.Config deviceConfig = Create();
+            Models.Device.Config.Config deviceConfig = Create();
             // Without ShowAllStates and without a fixed pin combination, only one state is built,
             // from GetNonAnimatedPinCombination (all six pins active by default), and empty states
             // are kept.
             if (this.ShowAllStates == false && this.PinCombination == null) { 
                 State state = CreateStateFromPinCombination(GetNonAnimatedPinCombination());
                 if (state != null) {
-                    Device.Config.State deviceState = ToDeviceState(state);
+                    Models.Device.Config.State deviceState = ToDeviceState(state);
                     deviceConfig.States.Add(deviceState);
                 }
-                foreach (Device.Config.State ds in deviceConfig.States) {
+                foreach (Models.Device.Config.State ds in deviceConfig.States) {
                     ManipulateState(ds);
                 }
                 return deviceConfig;
@@ -61,7 +61,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                 if (this.PinCombination == null || this.PinCombination.Compare(pinCombination)){
                     State state = CreateStateFromPinCombination(pinCombination, IgnoreEmptyStates);
                     if (state != null) { 
-                        Device.Config.State deviceState = ToDeviceState(state);
+                        Models.Device.Config.State deviceState = ToDeviceState(state);
                         ManipulateState(deviceState);
                         deviceConfig.States.Add(deviceState);
                     }
@@ -75,9 +75,9 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
 
         public abstract State CreateStateFromPinCombination(PinCombination pinCombination, bool ignoreEmptyStates = false);
 
-        private Device.Config.State ToDeviceState(State state)
+        private Models.Device.Config.State ToDeviceState(State state)
         {
-            Device.Config.State deviceState = new Device.Config.State();
+            Models.Device.Config.State deviceState = new Models.Device.Config.State();
 
             foreach (Stage stage in state.GetStages())
             {
@@ -85,7 +85,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                 {
                     // One segment per unit of span. Brightness 0–100 maps to 0–255, e.g. 50 gives
                     // 127.
-                    deviceState.Segments.Add(new Device.Config.Segment(new ColorGenerator(stage.LightEffectEnum == Device.Config.LightEffectEnum.OFF ? Color.GetDefaultWhite() : stage.GetColor(), stage.GetBrightness(), this.IsPowerLimitationActive).Generate(), stage.LightEffectEnum, (int)(stage.GetBrightness() / 100f * 255f)));
+                    deviceState.Segments.Add(new Models.Device.Config.Segment(new ColorGenerator(stage.LightEffectEnum == Models.Device.Config.LightEffectEnum.OFF ? Color.GetDefaultWhite() : stage.GetColor(), stage.GetBrightness(), this.IsPowerLimitationActive).Generate(), stage.LightEffectEnum, (int)(stage.GetBrightness() / 100f * 255f)));
                 }
             }
             // Sound is attached only with a custom sound or an ident that resolves to a default
@@ -95,17 +95,17 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
             return deviceState;
         }
 
-        private void ManipulateState(Device.Config.State state)
+        private void ManipulateState(Models.Device.Config.State state)
         {
             // Reversal happens after conversion, so subclasses always fill from the first segment.
             if (this.IsUpsideDown)
                 state.Segments.Reverse();
             // Without animation, every effect except OFF becomes CONTINUOUS.
             if (AnimateLightEffects == false) {
-                foreach (Device.Config.Segment segment in state.Segments)
+                foreach (Models.Device.Config.Segment segment in state.Segments)
                 {
-                    if (segment.lightEffect != Device.Config.LightEffectEnum.OFF)
-                        segment.lightEffect = Device.Config.LightEffectEnum.CONTINUOUS;
+                    if (segment.lightEffect != Models.Device.Config.LightEffectEnum.OFF)
+                        segment.lightEffect = Models.Device.Config.LightEffectEnum.CONTINUOUS;
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                 if (pinCombination.IsActive(stage.PinCombination.GetActiveNumber()))
                 {
                     activeStages.Add(stage);
-                    if (stage.LightEffectEnum != Device.Config.LightEffectEnum.OFF)
+                    if (stage.LightEffectEnum != Models.Device.Config.LightEffectEnum.OFF)
                         stagesWithoutOffEffect.Add(stage);
                 }
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using IxviDor.Main.Models.Device.Config;
+using LightEffectEnum = IxviDor.Products.ESign.Models.Device.Config.LightEffectEnum;
 
 namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator
 {

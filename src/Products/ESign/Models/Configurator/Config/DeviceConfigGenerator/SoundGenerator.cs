@@ -43,7 +43,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
         {
             // A default permanent tone with finite length is sent as alternating. This condition
             // must stay identical to the one in GetFrequency2.
-            if (sound.IsDefaultSound() && length != SoundLengthEnum.INF && sound.ToneModeEnum == Main.Models.Device.Config.ToneModeEnum.PERMANENT)
+            if (sound.IsDefaultSound() && length != SoundLengthEnum.ENDLESS && sound.ToneModeEnum == Main.Models.Device.Config.ToneModeEnum.PERMANENT)
             {
                 return Main.Models.Device.Config.ToneModeEnum.ALTERNATE;
             }
@@ -53,7 +53,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
 
         private int GetFrequency2()
         {
-            if (sound.IsDefaultSound() && length != SoundLengthEnum.INF && sound.ToneModeEnum == Main.Models.Device.Config.ToneModeEnum.PERMANENT)
+            if (sound.IsDefaultSound() && length != SoundLengthEnum.ENDLESS && sound.ToneModeEnum == Main.Models.Device.Config.ToneModeEnum.PERMANENT)
             {
                 // Pairs with the alternate mode above: the second tone is Frequency1 + 1.
                 return sound.Frequency1 + 1;
@@ -65,7 +65,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
         private int GetFrequency3()
         {
             // 10 matches soundTempo in GetRepeatCount.
-            if (sound.IsDefaultSound() && length != SoundLengthEnum.INF && sound.Frequency3 == 0)
+            if (sound.IsDefaultSound() && length != SoundLengthEnum.ENDLESS && sound.Frequency3 == 0)
             {
                 return 10;
             }
@@ -90,8 +90,8 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
             {
                 return sound.RepeatCount;
             }
-            // INF length sends a repeat count of 0.
-            if (length == SoundLengthEnum.INF)
+            // ENDLESS length sends a repeat count of 0.
+            if (length == SoundLengthEnum.ENDLESS)
             {
                 return 0;
             }
@@ -118,10 +118,10 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                     return DeviceVolumeEnum.LOW;
 
                 case SoundLoudnessEnum.MEDIUM:
-                    return increaseVolume ? DeviceVolumeEnum.MEDIUM_2 : DeviceVolumeEnum.MEDIUM_1;
+                    return increaseVolume ? DeviceVolumeEnum.MEDIUM0 : DeviceVolumeEnum.MEDIUM1;
 
                 case SoundLoudnessEnum.HIGH:
-                    return increaseVolume ? DeviceVolumeEnum.HIGH_2 : DeviceVolumeEnum.HIGH_1;
+                    return increaseVolume ? DeviceVolumeEnum.HIGH0 : DeviceVolumeEnum.HIGH1;
 
                 case SoundLoudnessEnum.VERY_HIGH:
                     return DeviceVolumeEnum.VERY_HIGH;

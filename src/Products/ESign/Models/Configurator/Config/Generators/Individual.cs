@@ -46,7 +46,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
         {
             WizardIndividualPopupState state = (WizardIndividualPopupState) initialPopupState;
             // Without stages, the wizard result is the demo config for the chosen device.
-            if(state.Mode == WizardIndividualModeEnum.NO_STAGES)
+            if(state.Mode == WizardIndividualModeEnum.NO_WIZARD)
                 return GenerateDemo(state.Device);
             var config = new Models.Configurator.Config.Config(ModeEnum.INDIVIDUAL, state.Device);
             var primaryStates = GetUniqueStatesFrom(state.Device, state.primaryModeState, state.GetPrimaryAmountOfSegments());

@@ -14,7 +14,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Templates
         /// createDevice is called once per template. Every variant gets templates 1 to 3, and only
         /// the fifteen-segment variants, with or without siren, also get 4 and 5.
         /// </summary>
-        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device.Config.Device> createDevice)
+        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device> createDevice)
         {
             var list = new List<Configurator.Config.Config>();
             var generator = new Autoscale();

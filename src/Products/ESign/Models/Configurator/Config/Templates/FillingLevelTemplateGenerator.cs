@@ -13,7 +13,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Templates
         /// <summary>
         /// Always returns exactly one template. deviceVariantEnum is not read.
         /// </summary>
-        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device.Config.Device> createDevice)
+        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device> createDevice)
         {
             var list = new List<Configurator.Config.Config>();
             var generator = new FillingLevel();

@@ -9,7 +9,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Templates
     /// </summary>
     class NotDefinedTemplateGenerator : TemplateGeneratorInterface
     {
-        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device.Config.Device> createDevice)
+        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device> createDevice)
         {
             return new List<Configurator.Config.Config>();
         }

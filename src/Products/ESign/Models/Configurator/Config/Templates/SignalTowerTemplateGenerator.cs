@@ -10,7 +10,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Templates
     /// </summary>
     class SignalTowerTemplateGenerator : TemplateGeneratorInterface
     {
-        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device.Config.Device> createDevice)
+        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device> createDevice)
         {
             var list = new List<Configurator.Config.Config>();
             var generator = new SignalTower();

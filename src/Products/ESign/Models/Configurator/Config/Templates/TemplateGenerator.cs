@@ -16,7 +16,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Templates
             mode = modeEnum;
         }
 
-        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device.Config.Device> createDevice)
+        public IList<Configurator.Config.Config> GenerateConfigs(DeviceVariantEnum deviceVariantEnum, Func<Device> createDevice)
         {
             TemplateGeneratorInterface templateGeneratorInterface;
             switch (mode) {
