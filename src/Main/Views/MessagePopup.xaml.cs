@@ -8,6 +8,7 @@ using IxviDor.Main.Views.Items.Popup;
 using IxviDor.Properties;
 using IxviDor.Main.Models.Views;
 using Button = System.Windows.Controls.Button;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Main.Views;
 
@@ -43,7 +44,7 @@ public partial class MessagePopup
         // Passing null adds one OK button that closes the popup. An empty list adds no buttons.
         if (buttonItems == null)
         {
-            items.Add(new MessagePopupButtonItem(Resources.MessagePopup_Button_OK, () => { _popup!.Close(); }));
+            items.Add(new MessagePopupButtonItem(Properties.Resources.MessagePopup_Button_OK, () => { _popup!.Close(); }));
         }
         else
         {
@@ -121,7 +122,7 @@ public partial class MessagePopup
         return popup;
     }
 
-    public static MessagePopup CreateSuccessMessagePopup(string title, string text,
+    public static MessagePopup CreateSuccessMessagePopup(string title, string text = "",
         List<MessagePopupButtonItem>? buttonItems = null)
     {
         // Creation is marshalled to the UI thread, so these factories can be called from any
@@ -133,7 +134,7 @@ public partial class MessagePopup
         });
     }
 
-    public static MessagePopup CreateErrorMessagePopup(string title, string text,
+    public static MessagePopup CreateErrorMessagePopup(string title, string text = "",
         List<MessagePopupButtonItem>? buttonItems = null)
     {
         return Application.Current.Dispatcher.Invoke(() =>
@@ -143,7 +144,7 @@ public partial class MessagePopup
         });
     }
 
-    public static MessagePopup CreateInformationMessagePopup(string title, string text,
+    public static MessagePopup CreateInformationMessagePopup(string title, string text = "",
         List<MessagePopupButtonItem>? buttonItems = null)
     {
         return Application.Current.Dispatcher.Invoke(() =>
@@ -153,7 +154,7 @@ public partial class MessagePopup
         });
     }
 
-    public static MessagePopup CreateAttentionMessagePopup(string title, string text,
+    public static MessagePopup CreateAttentionMessagePopup(string title, string text = "",
         List<MessagePopupButtonItem>? buttonItems = null)
     {
         return Application.Current.Dispatcher.Invoke(() =>

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using IxviDor.Main.ViewModels;
 using IxviDor.Main.Models.Views;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Main.Views.Sections.ProductSelector;
 
