@@ -126,7 +126,7 @@ public partial class Simulator : UserControl
                     };
                     // After a timed stop the started flag stays true, so the sound does not
                     // restart at later cycles until SetConfig or muting resets it.
-                    if (deviceState.Sound.LengthEnum != SoundLength.Enum.Infinite)
+                    if (deviceState.Sound.LengthEnum != SoundLengthEnum.ENDLESS)
                     {
                         // For example, 5 seconds gives a 5000 ms delay. A cancelled delay skips
                         // the stop.

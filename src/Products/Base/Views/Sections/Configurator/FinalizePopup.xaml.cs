@@ -9,7 +9,6 @@ using IxviDor.Main.Models.Views;
 using IxviDor.Main.ViewModels;
 using IxviDor.Main.Views.Items;
 using IxviDor.Products.Base.Models.Configurator.Config;
-using IxviDor.Products.Base.Models.Configurator.View;
 using IxviDor.Products.Base.Models.Utilities;
 using IxviDor.Properties;
 using Button = IxviDor.Main.Views.Items.Button;

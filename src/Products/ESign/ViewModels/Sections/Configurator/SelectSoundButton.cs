@@ -6,6 +6,7 @@ using IxviDor.Main.Views.Items.Popup;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Views.Sections.Configurator;
 using IxviDor.Properties;
+using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator;
 
@@ -33,7 +34,7 @@ public class SelectSoundButton
 
         soundButton.OnClick((o, args) =>
         {
-            Base popup = new Base(410, 430, Resources.SectionConfigurator_SelectSoundPopup_Title, _viewContext);
+            PopupBase popup = new PopupBase(410, 430, Resources.SectionConfigurator_SelectSoundPopup_Title, _viewContext);
             SelectSoundPopup selectSoundPopupView = new SelectSoundPopup(reference.SoundLengthEnum,
                 reference.SoundLoudnessEnum, GetSound(reference), allowCustomSound);
 

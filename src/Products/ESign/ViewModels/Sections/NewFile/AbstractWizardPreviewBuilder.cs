@@ -12,6 +12,7 @@ using IxviDor.Products.ESign.Views.Sections.Configurator;
 using IxviDor.Products.ESign.Views.Sections.NewFile;
 using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
 using Section = IxviDor.Main.ViewModels.Section;
+using ESignConfigurator = IxviDor.Products.ESign.Views.Sections.Configurator.Configurator;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
 {
@@ -57,13 +58,13 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
         protected void SubmitState(WizardPopupStateInterface state, Action<Config, WizardPopupStateInterface> action)
         {
             var sectionConfigurator = Section.GetInstance().SectionConfigurator;
-            var configurator = (Configurator)sectionConfigurator.ContentControl;
+            var configurator = (ESignConfigurator)sectionConfigurator.ContentControl;
             configurator.SetConfig(((WizardGeneratorInterface)_generator).GenerateFromWizard(state));
             // Back-to-wizard hands the action the configurator's config as it is at click time, so
             // edits made since the submit are included, together with the same state object.
             configurator.EnableBackToWizardButton((_, _) =>
             {
-                var config = ((Configurator)sectionConfigurator.ContentControl).GetConfig();
+                var config = ((ESignConfigurator)sectionConfigurator.ContentControl).GetConfig();
                 action(config, state);
             });
         }

@@ -3,6 +3,7 @@ using IxviDor.Main.Views.Items;
 using IxviDor.Products.ESign.Models.Configurator.Config.Generators;
 using IxviDor.Products.ESign.Views.Sections.Configurator;
 using Section = IxviDor.Main.ViewModels.Section;
+using ESignConfigurator = IxviDor.Products.ESign.Views.Sections.Configurator.Configurator;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
 {
@@ -33,7 +34,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
             // A duplicate is loaded because the preview simulator holds the demo instance. Editing
             // it in the configurator would otherwise change the preview.
             var sectionConfigurator = Section.GetInstance().SectionConfigurator;
-            ((Configurator)sectionConfigurator.ContentControl).SetConfig(
+            ((ESignConfigurator)sectionConfigurator.ContentControl).SetConfig(
                 _lazyConfig.Value.Duplicate()
             );
 

@@ -11,6 +11,7 @@ using IxviDor.Products.ESign.Views.Sections.Configurator;
 using IxviDor.Products.ESign.Views.Sections.NewFile;
 using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
 using Section = IxviDor.Main.ViewModels.Section;
+using ESignConfigurator = IxviDor.Products.ESign.Views.Sections.Configurator.Configurator;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
 {
@@ -96,7 +97,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
         private void SubmitColorSettingsOnly(WizardFillingLevelPopupState state, WizardFillingLevelPopupState initialState)
         {
             var sectionConfigurator = Section.GetInstance().SectionConfigurator;
-            var configurator = (Configurator)sectionConfigurator.ContentControl;
+            var configurator = (ESignConfigurator)sectionConfigurator.ContentControl;
             Config config = configurator.GetConfig();
 
             initialState.Color1 = state.Color1;

@@ -184,7 +184,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
             {
                 ConfigStackPanel.Children.Add(deviceSelector.View);  
             }
-            TypeOfConfigurationLabel.Content = _config.GetMode().GetLabel();
+            TypeOfConfigurationLabel.Content = Mode.GetLabel(_config.GetMode());
             
             _configuratorPanelControl.Update();
         }

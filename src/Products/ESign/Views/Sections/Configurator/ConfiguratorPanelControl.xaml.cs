@@ -12,6 +12,7 @@ using IxviDor.Products.ESign.ViewModels.DeviceApi;
 using IxviDor.Products.ESign.ViewModels.Sections.Configurator;
 using IxviDor.Products.ESign.Views.Items;
 using IxviDor.Properties;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.ESign.Views.Sections.Configurator
 {

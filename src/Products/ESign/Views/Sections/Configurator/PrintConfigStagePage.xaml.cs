@@ -19,10 +19,10 @@ public partial class PrintConfigStagePage : UserControl
 
         new ConfigStageView(config, SettingsColor, new Color(config, null)).Build();
 
-        new ConfigStageView(config, SettingsBrightness, new Brightness()).Build();
-        new ConfigStageView(config, SettingsEffect, new LightEffect()).Build();
-        new ConfigStageView(config, SettingsSound, new Sound()).Build();
-        new ConfigStageView(config, SettingsPIN, new Pin()).Build();
+        new ConfigStageView(config, SettingsBrightness, new SettingPrintColumns.Brightness()).Build();
+        new ConfigStageView(config, SettingsEffect, new SettingPrintColumns.LightEffect()).Build();
+        new ConfigStageView(config, SettingsSound, new SettingPrintColumns.Sound()).Build();
+        new ConfigStageView(config, SettingsPIN, new SettingPrintColumns.Pin()).Build();
 
         // Devices without sound still get their sound settings built above. The label is only
         // dimmed to half opacity, which keeps its space in the layout.

@@ -79,8 +79,8 @@ public partial class PrintStateStagePage : UserControl
 
         new StateStageView(config, state, SettingsColor, new Color(config, null)).Build();
 
-        new StateStageView(config, state, SettingsBrightness, new Brightness()).Build();
-        new StateStageView(config, state, SettingsEffect, new LightEffect()).Build();
+        new StateStageView(config, state, SettingsBrightness, new SettingPrintColumns.Brightness()).Build();
+        new StateStageView(config, state, SettingsEffect, new SettingPrintColumns.LightEffect()).Build();
 
         if (!config.GetDevice().HasSound)
         {

@@ -18,6 +18,7 @@ using IxviDor.Products.ESign.Views.Items;
 using Button = IxviDor.Main.Views.Items.Button;
 using Slider = IxviDor.Main.Views.Items.Form.Slider;
 using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.ESign.Views.Sections.Configurator
 {
@@ -365,7 +366,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
             // Stops a limited preview after its length, for example 5 s waits 5000 ms. The stop is
             // marshalled to the UI thread. OnlyOnRanToCompletion keeps a cancelled delay from
             // stopping anything.
-            if (_length != SoundLengthEnum.UNLIMITED)
+            if (_length != SoundLengthEnum.ENDLESS)
                 Task.Delay(SoundLength.GetSeconds(_length) * 1000, cancellationTokenSource.Token).ContinueWith(task1 =>
                 {
                     Application.Current.Dispatcher.Invoke(() =>

@@ -5,6 +5,7 @@ using IxviDor.Main.Views.Items.Popup;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Views.Items;
 using Button = IxviDor.Main.Views.Items.Button;
+using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
 
 namespace IxviDor.Products.ESign.Views.Sections.Configurator;
 
@@ -28,7 +29,7 @@ public partial class SimulationControlPanelControl
         pinConfigButton.OnClick((_, _) =>
         {
             // The popup is shown by handing it to the shared context at a fixed 600 by 430 size.
-            var popup = new Base(600, 430, Properties.Resources.SectionConfigurator_PinConfigurationPopup_Title, Main.ViewModels.Section.GetInstance().Context);
+            var popup = new PopupBase(600, 430, Properties.Resources.SectionConfigurator_PinConfigurationPopup_Title, Main.ViewModels.Section.GetInstance().Context);
 
             // _config is read at click time, so after SetConfig the popup gets the current
             // config's pins. Save only closes the popup.

@@ -49,6 +49,6 @@ public partial class Base : AbstractSection
     {
         base.Activate(context);
 
-        ((ContentControl) context.SectionContext.GetTitle()).Content = Resources.SectionNewFile_Title;
+        ((ContentControl) context.SectionContext.GetTitle()).Content = Properties.Resources.SectionNewFile_Title;
     }
 }

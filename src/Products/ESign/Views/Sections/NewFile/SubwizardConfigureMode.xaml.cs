@@ -46,9 +46,9 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
 
             _amountOfStagesSlider =
                 new Slider(_state.AmountOfStages,
-                    minimum: 1,
-                    maximum: maxAmountOfStages,
-                    step: 1);
+                    1,
+                    maxAmountOfStages,
+                    1, true);
             _amountOfStagesSlider.OnChange((sender, args) =>
             {
                 _state.AmountOfStages = (int)args.NewValue;

@@ -7,7 +7,6 @@ using IxviDor.Main.Models.Views;
 using IxviDor.Main.Views.Items;
 using IxviDor.Main.Views.Items.Form;
 using IxviDor.Products.ESign.Models.Configurator.Config;
-using IxviDor.Products.ESign.Models.Configurator.Devices;
 using IxviDor.Products.ESign.Models.Views;
 using IxviDor.Products.ESign.ViewModels.Sections;
 using IxviDor.Products.ESign.ViewModels.Sections.NewFile;
@@ -72,9 +71,9 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
 
             _amountOfStagesSlider =
                 new Slider(_state.AmountOfStages,
-                    minimum: 1,
-                    maximum: GetMaxAmountOfStages(),
-                    step: 1);
+                    1,
+                    GetMaxAmountOfStages(),
+                    1, true);
             _amountOfStagesSlider.OnChange((sender, args) =>
             {
                 _state.AmountOfStages = (int)args.NewValue;
@@ -94,8 +93,8 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
             foreach (var possibleSegmentAllocation in SegmentAllocation.GetAll())
             {
                 addressingOptions.Add(new SelectItem(
-                    text: SegmentAllocation.GetName(possibleSegmentAllocation),
-                    translateText: true
+                    SegmentAllocation.GetName(possibleSegmentAllocation),
+                    true
                 ));
             }
 
@@ -117,12 +116,12 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
             List<SelectItem> colorModeOptions = new()
             {
                 new SelectItem(
-                    text: IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SelectColor_Single,
-                    translateText: true
+                    IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SelectColor_Single,
+                    true
                 ),
                 new SelectItem(
-                    text: IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SelectColor_Gradient,
-                    translateText: true
+                    IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SelectColor_Gradient,
+                    true
                 )
             };
             _colorModeSelect =

@@ -5,7 +5,6 @@ using IxviDor.Main.Models.Views;
 using IxviDor.Main.Views.Items.Form;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Models.Configurator.Config.Generators;
-using IxviDor.Products.ESign.Models.Devices;
 using IxviDor.Products.ESign.Models.Views;
 using IxviDor.Products.ESign.ViewModels.Sections;
 using IxviDor.Products.ESign.ViewModels.Sections.NewFile;
@@ -52,7 +51,13 @@ public partial class WizardIndividual : UserControl
 		ConfigStackPanel.Children.Insert(1, deviceSelector.View);
 		System.Collections.Generic.List<SelectItem> selectItems = new System.Collections.Generic.List<SelectItem>
 		{
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_NoWizard, true)
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_NoWizard, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelAutoScale, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardAutoscaleFillingLevel, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelSignalTower, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardSignalTowerFillingLevel, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard1Mode, true),
+			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard2Modes, true)
 		};
 		Select configSelector = new Select(selectItems, _popupState.ConfigIndex);
 		configSelector.Margin = new System.Windows.Thickness(0.0, 0.0, 0.0, 10.0);
@@ -126,7 +131,7 @@ public partial class WizardIndividual : UserControl
 
 	private void AddSecondaryModeControls()
 	{
-		_amountOfSecondarySegmentsSlider = new Slider(_popupState.SecondaryAmountOfSegments, 1.0, _popupState.GetSecondaryAmountOfSegmentsMaximum(), 1.0, integer: true);
+		_amountOfSecondarySegmentsSlider = new Slider(_popupState.SecondaryAmountOfSegments, 1, _popupState.GetSecondaryAmountOfSegmentsMaximum(), 1, true);
 		_amountOfSecondarySegmentsSlider.Margin = new System.Windows.Thickness(0.0, 0.0, 0.0, 10.0);
 		_amountOfSecondarySegmentsSlider.OnChange(delegate
 		{
@@ -185,7 +190,7 @@ public partial class WizardIndividual : UserControl
 					Popup popupFillingLevel = new Popup(650, 430, global::IxviDor.Properties.Resources.Modes_FillingLevel_Title, _viewContext);
 					// maxAmountOfStages is evaluated on click, so the limit reflects the device
 					// and segment count at that moment.
-					WizardFillingLevel wizardFillingLevel = new WizardFillingLevel(modeState.fillingLevelPopupState, open: true, maxAmountOfStages.Invoke());
+					WizardFillingLevel wizardFillingLevel = new WizardFillingLevel(modeState.fillingLevelPopupState, isSubWizard: true, maxAmountOfStages.Invoke());
 					wizardFillingLevel.OnSave(delegate(object _, System.Windows.RoutedEventArgs _)
 					{
 						modeState.fillingLevelPopupState = wizardFillingLevel.GetState();

@@ -121,7 +121,7 @@ public partial class Base : AbstractSection, IDisposable
     {
         base.Activate(context);
 
-        ((ContentControl) context.SectionContext.GetTitle()).Content = Resources.SectionTemplates_Title;
+        ((ContentControl) context.SectionContext.GetTitle()).Content = IxviDor.Properties.Resources.SectionTemplates_Title;
         // Previews are rebuilt on every activation, so they reflect the current variant and mode.
         RebuildPreviews();
     }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using IxviDor.Main.Models.Integrations;
 using IxviDor.Main.ViewModels;
 using ConfigurationModel = IxviDor.Products.ESign.Models.Configurator.Config.Config;
 using Simulator = IxviDor.Products.ESign.Views.Items.Simulator;

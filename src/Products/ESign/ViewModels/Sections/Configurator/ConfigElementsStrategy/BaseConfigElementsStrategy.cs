@@ -1,5 +1,4 @@
 using IxviDor.Products.ESign.Models.Configurator.Config;
-using IxviDor.Products.ESign.ViewModels.Sections.States;
 using System.Windows.Controls;
 using System;
 using System.Collections.Generic;

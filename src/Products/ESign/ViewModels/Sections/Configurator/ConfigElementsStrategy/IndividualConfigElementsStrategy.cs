@@ -1,16 +1,11 @@
-using IxviDor.Main.Helpers;
-using IxviDor.Main.Models.Configuration;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Models.Configurator.Config.Generators;
 using IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
-using IxviDor.Products.ESign.ViewModels.Sections.States;
 using System.Windows.Controls;
 using System;
 using IxviDor.Main.ViewModels;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using IxviDor.Main.Validations;
-using Word = IxviDor.Main.Models.Word;
 using IxviDor.Main.Views.Items;
 using IxviDor.Main.Models;
 using IxviDor.Main.Views;

@@ -4,6 +4,7 @@ using IxviDor.Main.Models;
 using IxviDor.Main.Views.Items.Form;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using Slider = IxviDor.Main.Views.Items.Form.Slider;
+using LightEffectEnum = IxviDor.Products.ESign.Models.Device.Config.LightEffectEnum;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
 
@@ -18,7 +19,7 @@ public class ConfigStageBrightnessControl : AbstractSettingControl
     {
         Stage stage = (Stage) item;
         // Stages without a light effect get an empty cell, so the row keeps its slot.
-        if (stage.LightEffectEnum == LightEffectEnum.NONE)
+        if (stage.LightEffectEnum == LightEffectEnum.OFF)
         {
             return new ContentControl();
         }

@@ -10,6 +10,8 @@ using IxviDor.Main.Views.Items.Popup;
 using IxviDor.Main.Views.Sections.Configurator;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Properties;
+using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
+using LightEffectEnum = IxviDor.Products.ESign.Models.Device.Config.LightEffectEnum;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls
 {
@@ -52,7 +54,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
                 button.HorizontalAlignment = HorizontalAlignment.Center;
                 button.OnClick(delegate (object sender, RoutedEventArgs args)
                 {
-                    Base popup = new Base(420,430, Resources.SectionConfigurator_SelectColorPopup_Title, _viewContext);
+                    PopupBase popup = new PopupBase(420,430, Resources.SectionConfigurator_SelectColorPopup_Title, _viewContext);
                     var selectColorView = new SelectColorPopup(stage.GetColor());
                     selectColorView.OnSave(delegate (object o, RoutedEventArgs eventArgs)
                     {

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using IxviDor.Main.Models;
 using IxviDor.Main.Views.Items;
 using IxviDor.Products.ESign.Models.Configurator.Config;
+using Button = System.Windows.Controls.Button;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls
 {

@@ -11,6 +11,9 @@ using IxviDor.Main.Views.Sections.Configurator;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Views.Sections.Configurator;
 using IxviDor.Properties;
+using PopupBase = IxviDor.Main.Views.Items.Popup.Base;
+using Section = IxviDor.Main.ViewModels.Section;
+using Button = System.Windows.Controls.Button;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls
 {
@@ -39,7 +42,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
             buttonSmall.SetContent(state.Name);
             buttonSmall.OnClick(delegate
             {
-                Base popup = new Base(800, 800, "", viewContext);
+                PopupBase popup = new PopupBase(800, 800, "", viewContext);
                 SetStatePopup setStatePopup = new SetStatePopup(Config, state, delegate
                 {
                     ((IxviDor.Products.ESign.Views.Sections.Configurator.Configurator)Section.GetInstance().SectionConfigurator.ContentControl).Update();

@@ -5,14 +5,10 @@ using System;
 using System.Windows;
 using IxviDor.Main.Models;
 using IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
-using IxviDor.Main.ViewModels.Sounds;
-using IxviDor.Products.ESign.Models.Sounds;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 using NAudio.Wave;
 using Image = System.Windows.Controls.Image;
-using IxviDor.Main.Helpers;
-using IxviDor.Main.Models.Color;
 using LightEffect = IxviDor.Products.ESign.Models.Configurator.Config.LightEffect;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls

@@ -3,16 +3,10 @@ using IxviDor.Products.ESign.Models.Configurator.Config;
 using System.Windows.Controls;
 using System;
 using System.Windows;
-using Word = IxviDor.Main.Models.Word;
 using IxviDor.Main.Models;
 using IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
-using IxviDor.Main.ViewModels.Sections.Configurator.SettingControls;
-using IxviDor.Main.ViewModels.Sounds;
-using IxviDor.Products.ESign.Models.Sounds;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
-using IxviDor.Main.Models.Terminal.Sound;
-using IxviDor.Main.Views.SettingControls.SoundControl;
 using NAudio.Wave;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using IxviDor.Main.Helpers;
 using IxviDor.Main.Models;
 using Image = System.Windows.Controls.Image;
 using Grid = System.Windows.Controls.Grid;

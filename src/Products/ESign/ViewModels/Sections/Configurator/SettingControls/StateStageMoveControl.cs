@@ -9,7 +9,6 @@ using IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
 using Image = System.Windows.Controls.Image;
 using Grid = System.Windows.Controls.Grid;
 using IxviDor.Main.Models;
-using IxviDor.Main.Helpers;
 
 namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls
 {

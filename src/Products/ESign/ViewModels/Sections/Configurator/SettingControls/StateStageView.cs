@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Grid = System.Windows.Controls.Grid;
 using Button = System.Windows.Controls.Button;
-using IxviDor.Main.Helpers;
 using IxviDor.Products.ESign.Models.Configurator.Config.Generators;
 using IxviDor.Main.Models;
 

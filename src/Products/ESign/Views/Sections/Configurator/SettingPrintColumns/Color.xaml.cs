@@ -5,6 +5,7 @@ using System.Windows.Media;
 using IxviDor.Main.Views.Items;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControls;
+using LightEffectEnum = IxviDor.Products.ESign.Models.Device.Config.LightEffectEnum;
 
 namespace IxviDor.Products.ESign.Views.Sections.Configurator.SettingPrintColumns;
 
