@@ -16,7 +16,7 @@ namespace IxviDor.Products.Base.Models.Device.RestApi
         string request;
         byte[] payload;
 
-        public HttpMessage(HttpMethod method, string request, byte[] payload)
+        public HttpMessage(HttpMethod method, string request, byte[] payload = null)
         {
             if (payload == null)
             {

@@ -44,6 +44,14 @@ public class SerialPortConnection : AbstractConnection
         port = null;
     }
 
+    /// <summary>
+    /// Whether the port can be opened; an opened port stays open for the next write.
+    /// </summary>
+    public override Task<bool> Validate()
+    {
+        return Task.FromResult(Connect());
+    }
+
     public bool IsOpen()
     {
         if (port == null)

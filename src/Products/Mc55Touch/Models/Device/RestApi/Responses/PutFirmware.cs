@@ -1,0 +1,15 @@
+using IxviDor.Products.Base.Models.Device.RestApi.Responses;
+using IxviDor.Products.Base.Models.Device.RestApi.ResponseParser;
+
+namespace IxviDor.Products.Mc55Touch.Models.Device.RestApi.Responses
+{
+    /// <summary>
+    /// Carries no extra data; it exists so that a PutFirmware request maps to its own response type.
+    /// </summary>
+    public class PutFirmware : AbstractResponse
+    {
+        public PutFirmware(Requests.PutFirmware request, AbstractResponseParser responseParser) : base(request, responseParser)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using IxviDor.Products.Base.Models.Device.RestApi.Responses;
+using IxviDor.Products.Base.Models.Device.RestApi.ResponseParser;
+
+namespace IxviDor.Products.Mc55Touch.Models.Device.RestApi.Responses
+{
+    /// <summary>
+    /// Carries no extra data; it exists so that a PutUpdate request maps to its own response type.
+    /// </summary>
+    public class PutUpdate : AbstractResponse
+    {
+        public PutUpdate(Requests.PutUpdate request, AbstractResponseParser responseParser) : base(request, responseParser)
+        {
+        }
+    }
+}

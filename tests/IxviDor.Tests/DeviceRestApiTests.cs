@@ -1,0 +1,68 @@
+using System.Text;
+using IxviDor.Products.Base.Models.Device.RestApi.Messages;
+using IxviDor.Products.Base.Models.Device.RestApi.ResponseParser;
+using IxviDor.Products.Mc55Touch.Models.Device.RestApi.Messages;
+using Xunit;
+using Requests = IxviDor.Products.Mc55Touch.Models.Device.RestApi.Requests;
+using Responses = IxviDor.Products.Mc55Touch.Models.Device.RestApi.Responses;
+
+namespace IxviDor.Tests
+{
+    public class DeviceRestApiTests
+    {
+        private static byte[] Bytes(string text) => Encoding.UTF8.GetBytes(text);
+
+        [Fact]
+        public void RequestsAreFramedAsHttpWithContentTypeOnlyForABody()
+        {
+            Assert.Equal("GET /api/v1/settings HTTP/1.1\r\nContent-Length: 0\r\nConnection: keep-alive\r\n\r\n",
+                Encoding.UTF8.GetString(new Requests.GetSettings(null!).HttpMessage.BuildByteString()));
+
+            var put = new Requests.PutSettings(null!, Settings.From(true, false));
+            Assert.Equal("PUT /api/v1/settings HTTP/1.1\r\nContent-Length: 24\r\nContent-Type: application/octet-stream\r\n" +
+                         "Connection: keep-alive\r\n\r\n{\"npn\":true,\"pnp\":false}",
+                Encoding.UTF8.GetString(put.HttpMessage.BuildByteString()));
+        }
+
+        [Fact]
+        public void AResponseSplitAnywhereCompletesOnlyWithItsLastByte()
+        {
+            var raw = Bytes("HTTP/1.1 200 OK\r\ncontent-length: 12\r\nContent-Type: application/json\r\n\r\n{\"pnp\":true}");
+            for (var split = 1; split < raw.Length; split++)
+            {
+                var response = new Requests.GetSettings(null!).CreateResponse(new MultiResponseParser());
+                response.AddBinaryData(raw[..split]);
+                Assert.False(response.IsMessageEndReached());
+
+                response.AddBinaryData(raw[split..]);
+                Assert.True(response.IsMessageEndReached());
+                Assert.True(((Responses.GetSettings)response).GetMessage().GetPnp());
+            }
+        }
+
+        [Fact]
+        public void AHeadWithoutLengthEndsTheMessageAndAnythingButHttpNeverDoes()
+        {
+            var parser = new MultiResponseParser();
+            parser.AddBinaryData(Bytes("HTTP/1.1 204 No Content\r\n\r\nrest"));
+            Assert.True(parser.IsMessageEndReached());
+            Assert.Empty(parser.GetRawBody());
+
+            parser = new MultiResponseParser();
+            parser.AddBinaryData(Bytes("garbage\r\nContent-Length: 0\r\n\r\n"));
+            parser.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\n\r\n"));
+            Assert.False(parser.IsMessageEndReached());
+        }
+
+        [Fact]
+        public void DeviceInfoIsReadFromTheResponseBody()
+        {
+            var parser = new MultiResponseParser();
+            parser.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\nContent-Length: 88\r\n\r\n" +
+                                       "{\"firmwareVersion\":\"v1.2.3\",\"articleNumber\":12345678,\"hardware\":{\"hardwareVariant\":102}}"));
+
+            var info = Info.FromString(parser.GetStringBody());
+            Assert.Equal(("v1.2.3", "123.456.78", 102), (info.GetFirmwareVersion(), info.GetArticleNumber(), info.GetHardwareVariant()));
+        }
+    }
+}
