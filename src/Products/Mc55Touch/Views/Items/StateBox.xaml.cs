@@ -268,8 +268,8 @@ public partial class StateBox : UserControl
 
     private ColoredButton? GetMcStateColorControl(McState mcState)
     {
-        // A sub-state with NoLight gets no colour swatch.
-        if (mcState.lightEffect == LightEffect.NoLight)
+        // A sub-state with light effect OFF gets no colour swatch.
+        if (mcState.lightEffect == Models.Device.Config.LightEffectEnum.OFF)
         {
             return null;
         }

@@ -203,7 +203,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
         }
 
         /// <summary>
-        /// Returns each sound once, in order of first use. SILENCE and sounds without a default
+        /// Returns each sound once, in order of first use. OFF and sounds without a default
         /// description are skipped, and devices without sound always get an empty list.
         /// </summary>
         public List<Sound> GetUsedSounds()
@@ -220,7 +220,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                         {
                             foreach (var mcState in state.McStates)
                             {
-                                if (mcState.sound != SoundEnum.SILENCE)
+                                if (mcState.sound != SoundEnum.OFF)
                                 {
                                     var soundDescription = Sound.GetDefaultFromEnum(mcState.sound);
 

@@ -71,7 +71,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
         /// r, g, b. deadEnd is always reset to false, and any outputMode above zero counts as
         /// active.
         /// </summary>
-        public static McState FromDeviceConfig(Device.Config.McState mcState)
+        public static McState FromDeviceConfig(Models.Device.Config.McState mcState)
         {
             return new McState(mcState.msToEscalation)
             {
@@ -85,15 +85,15 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
 
         /// <summary>
         /// The output mode comes from the config-wide setting, so a step only switches output on or
-        /// off. An inactive step always sends INACTIVE.
+        /// off. An inactive step always sends OFF.
         /// </summary>
-        public static Device.Config.McState ToDeviceConfig(
+        public static Models.Device.Config.McState ToDeviceConfig(
             McState mcState,
             Config config,
             bool enableColorCorrection
         )
         {
-            return new Device.Config.McState(
+            return new Models.Device.Config.McState(
                 new ColorGenerator(
                     mcState.color,
                     mcState.brightness,
@@ -102,7 +102,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                 ).Generate(),
                 mcState.lightEffect,
                 mcState.sound,
-                mcState.isOutputActive ? config.OutputMode : OutputModeEnum.INACTIVE,
+                mcState.isOutputActive ? config.OutputMode : OutputModeEnum.OFF,
                 mcState.deadEnd,
                 mcState.msToEscalation
             );

@@ -41,13 +41,13 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
             return state;
         }
 
-        public static State FromDeviceConfig(Device.Config.State state)
+        public static State FromDeviceConfig(Models.Device.Config.State state)
         {
             State result = new State("");
             // The default step is removed so that only the device steps define the list.
             result.McStates.Clear();
 
-            foreach (Device.Config.McState mcState in state.mcState)
+            foreach (Models.Device.Config.McState mcState in state.mcState)
             {
                 result.McStates.Add(McState.FromDeviceConfig(mcState));
             }
@@ -59,7 +59,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                 // Every McState here is a distinct instance and McState does not override Equals,
                 // so IndexOf returns this step's own position.
                 int mcStateIndex = result.McStates.IndexOf(mcState);
-                Device.Config.McState? previousMcState =
+                Models.Device.Config.McState? previousMcState =
                     mcStateIndex - 1 >= 0 ? state.mcState[mcStateIndex - 1] : null;
                 mcState.msToEscalation = previousMcState?.msToEscalation ?? 0;
             }
@@ -67,14 +67,14 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
             return result;
         }
 
-        public static Device.Config.State ToDeviceConfig(
+        public static Models.Device.Config.State ToDeviceConfig(
             State state,
             bool hardwareLogic,
             Config config,
             bool enableColorCorrection
         )
         {
-            List<Device.Config.McState> mcStates = [];
+            List<Models.Device.Config.McState> mcStates = [];
 
             foreach (McState mcState in state.McStates)
             {
@@ -84,7 +84,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                         ? state.McStates[mcStateIndex + 1]
                         : null;
 
-                Device.Config.McState mcStateDeviceConfig = McState.ToDeviceConfig(
+                Models.Device.Config.McState mcStateDeviceConfig = McState.ToDeviceConfig(
                     mcState,
                     config,
                     enableColorCorrection
@@ -100,7 +100,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                 mcStates.Add(mcStateDeviceConfig);
             }
 
-            return new Device.Config.State(mcStates);
+            return new Models.Device.Config.State(mcStates);
         }
     }
 }

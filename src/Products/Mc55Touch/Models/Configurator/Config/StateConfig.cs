@@ -24,7 +24,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
             StatesInteractive.Add(new StateInteractive());
         }
 
-        public static StateConfig FromDeviceConfig(Device.Config.StateConfig stateConfig)
+        public static StateConfig FromDeviceConfig(Models.Device.Config.StateConfig stateConfig)
         {
             StateConfig result = new StateConfig();
 
@@ -36,7 +36,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
 
             result.StatesInteractive.Clear();
             StateInteractive? currentStateInteractive = null;
-            foreach (Device.Config.State state in stateConfig.states)
+            foreach (Models.Device.Config.State state in stateConfig.states)
             {
                 // Device states come in pairs, so four states become two entries. The first index
                 // is 0, so an entry exists before any state is added. An odd count leaves the last

@@ -26,7 +26,7 @@ public partial class Base : AbstractSection, IDisposable
     {
         if (deviceVariantEnum == DeviceVariantEnum.NONE)
         {
-            deviceVariantEnum = Device.DefaultVariant;
+            deviceVariantEnum = Models.Configurator.Config.Device.DefaultVariant;
         }
 
         _deviceVariantEnum = deviceVariantEnum;
