@@ -19,6 +19,7 @@ using IxviDor.Products.Mc55Touch.ViewModels.Sections.Configurator;
 using IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseReceiver;
 using IxviDor.Products.Mc55Touch.Views.Items;
 using IxviDor.Products.Mc55Touch.Views.Sections.Configurator;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
 {
@@ -215,7 +216,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
 
         private void OutputModeButton_OnClick(object sender, RoutedEventArgs args)
         {
-            _config.OutputMode = _config.OutputMode == OutputModeEnum.ON ? OutputModeEnum.OFF : OutputModeEnum.ON;
+            _config.OutputMode = _config.OutputMode == OutputModeEnum.ON ? OutputModeEnum.PULSE : OutputModeEnum.ON;
             _outputModeButton.SetContent(
                 _config.GetOutputModeText(),
                 (ImageSource)

@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using IxviDor.Main.Views.Items.Form;
-using IxviDor.Products.Base.Views.Items;
 using IxviDor.Products.Mc55Touch.Models.Configurator.Config;
 using IxviDor.Products.Mc55Touch.Models.Views;
 

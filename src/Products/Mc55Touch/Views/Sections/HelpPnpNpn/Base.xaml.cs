@@ -5,6 +5,7 @@ using IxviDor.Main.ViewModels;
 using IxviDor.Main.Views;
 using IxviDor.Main.Views.Items;
 using IxviDor.Properties;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.Mc55Touch.Views.Sections.HelpPnpNpn;
 

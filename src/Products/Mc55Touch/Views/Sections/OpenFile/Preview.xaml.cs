@@ -10,6 +10,7 @@ using IxviDor.Products.Mc55Touch.Models.Configurator.Config;
 using IxviDor.Products.Mc55Touch.ViewModels.DeviceApi;
 using IxviDor.Products.Mc55Touch.Views.Items;
 using IxviDor.Products.Mc55Touch.Views.Sections.Configurator;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.Mc55Touch.Views.Sections.OpenFile;
 

@@ -9,6 +9,7 @@ using IxviDor.Products.Mc55Touch.Models.Configurator.Config.Generators;
 using IxviDor.Products.Mc55Touch.ViewModels.DeviceApi;
 using IxviDor.Products.Mc55Touch.Views.Items;
 using IxviDor.Products.Mc55Touch.Views.Sections.Configurator;
+using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.Mc55Touch.Views.Sections.Templates;
 
