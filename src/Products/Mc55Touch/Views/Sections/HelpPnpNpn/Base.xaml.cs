@@ -21,6 +21,12 @@ public partial class Base : AbstractSection
         );
     }
 
+    public override void Activate(ViewContext context)
+    {
+        base.Activate(context);
+        context.SectionContext.GetTitle().Content = Properties.Resources.Resources_SectionHelpPnpNpn_title;
+    }
+
     private void BackToConfigurationButton_OnClick(object sender, RoutedEventArgs args)
     {
         // Activates the same configurator section instance that the previews load configurations
