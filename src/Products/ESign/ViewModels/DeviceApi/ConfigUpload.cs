@@ -2,7 +2,6 @@ using IxviDor.Main.ViewModels;
 using IxviDor.Products.Base.Models.Configurator.Config;
 using IxviDor.Products.Base.Models.Device.RestApi.Messages;
 using IxviDor.Products.Base.Models.Device.RestApi.Requests;
-using IxviDor.Products.Base.Models.Device.RestApi.Responses;
 using IxviDor.Products.Base.ViewModels.DeviceApi;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Models.Device;

@@ -40,7 +40,7 @@ namespace IxviDor.Products.ESign.ViewModels.DeviceApi.RestApiResponseReceiver
             Task.Delay(1000).ContinueWith(task =>
             {
                 ResetAfterConfigUpload resetReveicer = new ResetAfterConfigUpload(this);
-                Connector.Instance.Execute(new PutSystemReset(resetReveicer, "app"));
+                Connector.Instance.Execute(new Base.Models.Device.RestApi.Requests.PutSystemReset(resetReveicer, "app"));
             });
         }
 

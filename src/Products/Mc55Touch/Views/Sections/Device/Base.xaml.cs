@@ -12,7 +12,6 @@ using IxviDor.Main.Models.Views;
 using IxviDor.Main.Views;
 using IxviDor.Main.Views.Items;
 using IxviDor.Products.Base.Models.Device.RestApi.Requests;
-using IxviDor.Products.Base.Models.Device.RestApi.Responses;
 using IxviDor.Products.Base.Models.Update;
 using IxviDor.Products.Base.ViewModels.Sections;
 using IxviDor.Products.Mc55Touch.Models.Configurator.Config;

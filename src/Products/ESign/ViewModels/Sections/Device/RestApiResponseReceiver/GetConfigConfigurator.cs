@@ -36,7 +36,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Device.RestApiResponseRecei
                 if (ESignConfig != null)
                 {
                     var section = Section.GetInstance().SectionConfigurator;
-                    ((Configurator)section.ContentControl).SetConfig(ESignConfig);
+                    ((Views.Sections.Configurator.Configurator)section.ContentControl).SetConfig(ESignConfig);
 
                     Section.GetInstance().Activate(section);
                 }

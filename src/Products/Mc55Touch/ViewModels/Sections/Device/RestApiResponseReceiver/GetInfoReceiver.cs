@@ -78,7 +78,9 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
 
             if (device.Variant != oldVariant)
             {
-                Section.GetInstance().GetNewFileSection().UpdateLayout();
+                Section section = Section.GetInstance();
+                section.SetActiveProduct("MC55TOUCH_PRO");
+                section.GetNewFileSection().UpdateLayout();
             }
 
             // Buttons stay disabled and the demo config is shown until the device config arrives.
