@@ -94,7 +94,7 @@ namespace IxviDor
             _eSignTemplatesSection = new Section(new MenuItem(ButtonMenuTemplates, ImageMenuTemplates, ImageMenuTemplatesActive), _eSignTemplatesSectionContent);
             IxviDor.Main.ViewModels.Section.GetInstance().SectionTemplates = _eSignTemplatesSection;
 
-            _mc55TouchProTemplatesSectionContent = new Products.Mc55Touch.Views.Sections.Templates.Base(DeviceVariant.EnergyPlus_mm);
+            _mc55TouchProTemplatesSectionContent = new Products.Mc55Touch.Views.Sections.Templates.Base(DeviceVariant.NONE);
             _mc55TouchProTemplatesSection = new Section(new MenuItem(ButtonMenuNew, ImageMenuNew, ImageMenuNewActive), _mc55TouchProTemplatesSectionContent);
             IxviDor.Main.ViewModels.Section.GetInstance().SectionTemplatesMc55TouchPro = _mc55TouchProTemplatesSection;
             ButtonMenuTemplates.Click += ButtonMenuTemplates_OnClick;
