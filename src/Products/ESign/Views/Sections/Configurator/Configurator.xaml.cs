@@ -144,7 +144,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
                         // Stages beyond the selected variant's segment count are dropped before
                         // the new device is set. Update then rebuilds the selector and the panel
                         // against the shorter stage list.
-                        _config.GetStages().RemoveRange(deviceSelector.GetSelected().SegmentCount - 1, _config.GetStages().Count - deviceSelector.GetSelected().SegmentCount);
+                        _config.GetStages().RemoveRange(deviceSelector.GetSelected().SegmentCount, _config.GetStages().Count - deviceSelector.GetSelected().SegmentCount);
                     }
                     _config.SetDevice(deviceSelector.GetSelected());
                     Update();
