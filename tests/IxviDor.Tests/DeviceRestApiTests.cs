@@ -1,5 +1,5 @@
 using System.Text;
-using IxviDor.Products.Base.Models.Device.RestApi.Messages;
+using IxviDor.Products.Base.Models.Device.RestApi.Requests;
 using IxviDor.Products.Base.Models.Device.RestApi.ResponseParser;
 using IxviDor.Products.Mc55Touch.Models.Device.RestApi.Messages;
 using Xunit;
@@ -57,11 +57,11 @@ namespace IxviDor.Tests
         [Fact]
         public void DeviceInfoIsReadFromTheResponseBody()
         {
-            var parser = new MultiResponseParser();
-            parser.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\nContent-Length: 88\r\n\r\n" +
-                                       "{\"firmwareVersion\":\"v1.2.3\",\"articleNumber\":12345678,\"hardware\":{\"hardwareVariant\":102}}"));
+            var response = new GetInfo(null!).CreateResponse(new MultiResponseParser());
+            response.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\nContent-Length: 88\r\n\r\n" +
+                                         "{\"firmwareVersion\":\"v1.2.3\",\"articleNumber\":12345678,\"hardware\":{\"hardwareVariant\":102}}"));
 
-            var info = Info.FromString(parser.GetStringBody());
+            var info = ((Products.Base.Models.Device.RestApi.Responses.GetInfo)response).GetMessage();
             Assert.Equal(("v1.2.3", "123.456.78", 102), (info.GetFirmwareVersion(), info.GetArticleNumber(), info.GetHardwareVariant()));
         }
     }
