@@ -3,6 +3,7 @@ using System.Text;
 using IxviDor.Products.Base.Models.ConfigFile;
 using IxviDor.Products.ESign.Models.Configurator.Config;
 using IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator;
+using IxviDor.Products.ESign.Models.Views;
 using Xunit;
 using Color = IxviDor.Main.Models.Configurator.Config.Color;
 using LightEffectEnum = IxviDor.Products.ESign.Models.Device.Config.LightEffectEnum;
@@ -66,6 +67,22 @@ namespace IxviDor.Tests
             Assert.Equal(3, combination.GetActiveNumber());
             Assert.True(combination.Compare(all[20]));
             Assert.Equal(16, copy.GetInteger());
+        }
+
+        [Fact]
+        public void SubwizardKeepsEarlierColourPicksWhenTheStageCountDropsAndRises()
+        {
+            var state = new SubwizardConfigureModeState(2, Color.GetDefaultGreen());
+            state.GetColors()[1].Set(255, 0, 0);
+            state.AmountOfStages = 1;
+            Assert.Single(state.GetColors());
+
+            state.AmountOfStages = 3;
+            var copy = state.Duplicate();
+            copy.GetColors()[1].Set(0, 0, 255);
+
+            Assert.Equal((255, 0, 0), (state.GetColors()[1].GetRed(), state.GetColors()[1].GetGreen(), state.GetColors()[1].GetBlue()));
+            Assert.Equal(Color.GetDefaultGreen().GetGreen(), state.GetColors()[2].GetGreen());
         }
 
         [Fact]
