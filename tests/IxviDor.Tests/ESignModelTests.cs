@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using IxviDor.Products.Base.Models.ConfigFile;
 using IxviDor.Products.ESign.Models.Configurator.Config;
@@ -49,6 +50,16 @@ namespace IxviDor.Tests
             Assert.All(devices, d => Assert.Equal(d.GetColor(), DeviceVariant.GetColorFromArticleNumber(d.GetArtNr())));
             Assert.Equal(devices.Count, devices.Select(d => d.GetName()).Distinct().Count());
             Assert.Equal(-1, Device.GetIndex(DeviceVariantEnum.UNDEFINED, Device.COLOR_BLACK));
+        }
+
+        [Fact]
+        public void OnlyAListedVariantAndColourMakeARecentFileDeviceValid()
+        {
+            var isValid = typeof(Device).GetMethod("IsValid", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+            Assert.True((bool)isValid.Invoke(Device.GetAll()[0], null)!);
+            Assert.False((bool)isValid.Invoke(new Device(DeviceVariantEnum.UNDEFINED, 9, false, Device.COLOR_BLACK), null)!);
+            Assert.False((bool)isValid.Invoke(new Device(DeviceVariantEnum.NINE_SEGMENTS, 9, false, "red"), null)!);
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace IxviDor.Main.Views.Items.Form
             {
                 var value = (int) Math.Floor((TheSlider.Value - TheSlider.Minimum) / TheSlider.TickFrequency);
                 TheLabel.Content = _labels[value];
-                TheSlider.ToolTip = TheLabel.Visibility == Visibility.Hidden ? _labels[value] : null;
+                TheSlider.ToolTip = TheLabel.Visibility == Visibility.Collapsed ? _labels[value] : null;
             }
         }
 

@@ -148,7 +148,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
 
         private bool IsValidVariant()
         {
-            return System.Enum.IsDefined(Variant);
+            return Variant != DeviceVariantEnum.UNDEFINED && System.Enum.IsDefined(Variant);
         }
 
         /// <summary>

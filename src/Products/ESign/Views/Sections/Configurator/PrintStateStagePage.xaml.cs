@@ -46,7 +46,7 @@ public partial class PrintStateStagePage : UserControl
         pinMultiSelector.SetBorderThickness(2);
         pinMultiSelector.Margin = new Thickness(0, 0, 0, 20);
         pinMultiSelector.HorizontalAlignment = HorizontalAlignment.Left;
-        StateInfoStackPanel.Children.Insert(2, pinMultiSelector);
+        StateInfoStackPanel.Children.Insert(1, pinMultiSelector);
 
         if (config.GetDevice().HasSound)
         {
