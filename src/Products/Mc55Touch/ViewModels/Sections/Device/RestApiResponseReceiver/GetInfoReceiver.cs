@@ -79,7 +79,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
             if (device.Variant != oldVariant)
             {
                 Section section = Section.GetInstance();
-                section.SetActiveProduct("MC55TOUCH_PRO");
+                Application.Current.Dispatcher.Invoke(() => section.SetActiveProduct("MC55TOUCH_PRO"));
                 section.GetNewFileSection().UpdateLayout();
             }
 
