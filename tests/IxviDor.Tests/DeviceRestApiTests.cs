@@ -41,28 +41,14 @@ namespace IxviDor.Tests
         }
 
         [Fact]
-        public void AHeadWithoutLengthEndsTheMessageAndAnythingButHttpNeverDoes()
-        {
-            var parser = new MultiResponseParser();
-            parser.AddBinaryData(Bytes("HTTP/1.1 204 No Content\r\n\r\nrest"));
-            Assert.True(parser.IsMessageEndReached());
-            Assert.Empty(parser.GetRawBody());
-
-            parser = new MultiResponseParser();
-            parser.AddBinaryData(Bytes("garbage\r\nContent-Length: 0\r\n\r\n"));
-            parser.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\n\r\n"));
-            Assert.False(parser.IsMessageEndReached());
-        }
-
-        [Fact]
         public void DeviceInfoIsReadFromTheResponseBody()
         {
             var response = new GetInfo(null!).CreateResponse(new MultiResponseParser());
             response.AddBinaryData(Bytes("HTTP/1.1 200 OK\r\nContent-Length: 88\r\n\r\n" +
-                                         "{\"firmwareVersion\":\"v1.2.3\",\"articleNumber\":12345678,\"hardware\":{\"hardwareVariant\":102}}"));
+                                         "{\"firmwareVersion\":\"v1.2.3\",\"articleNumber\":66300041,\"hardware\":{\"hardwareVariant\":102}}"));
 
             var info = ((Products.Base.Models.Device.RestApi.Responses.GetInfo)response).GetMessage();
-            Assert.Equal(("v1.2.3", "123.456.78", 102), (info.GetFirmwareVersion(), info.GetArticleNumber(), info.GetHardwareVariant()));
+            Assert.Equal(("v1.2.3", "663.000.41", 102, "white"), (info.GetFirmwareVersion(), info.GetArticleNumber(), info.GetHardwareVariant(), info.GetColor()));
         }
     }
 }

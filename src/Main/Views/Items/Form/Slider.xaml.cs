@@ -23,11 +23,11 @@ namespace IxviDor.Main.Views.Items.Form
             TheSlider.Maximum = maximum;
             TheSlider.Value = value;
             TheSlider.TickFrequency = ticksInterval;
-            UpdateLabel();
             if (!showLabel)
             {
                 TheLabel.Visibility = Visibility.Collapsed;
             }
+            UpdateLabel();
             TheSlider.ValueChanged += (RoutedPropertyChangedEventHandler<double>) ((object sender, RoutedPropertyChangedEventArgs<double> args) =>
             {
                 UpdateLabel();

@@ -148,10 +148,10 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
 
         public static string? GetColorFromArticleNumber(string articleNumber)
         {
-            // Returns the colour of the first entry with exactly this article number, or null when
-            // none matches.
+            // Returns the colour of the first entry with this article number, compared without the
+            // separators (spaces and dots), or null when none matches.
             return DeviceVariant.GetAll()
-                .Where(x => x.articleNumber == articleNumber)
+                .Where(x => x.articleNumber.Replace(" ", "").Replace(".", "") == articleNumber.Replace(" ", "").Replace(".", ""))
                 .Select(x => x.color)
                 .FirstOrDefault();
         }

@@ -62,8 +62,7 @@ namespace IxviDor.Products.Base.Models.Device.RestApi.Messages
 
         public string GetColor()
         {
-            // The colour is looked up from the dotted form, and the default colour is used when
-            // nothing matches.
+            // The default colour is used when no entry has this article number.
             var deviceColor = DeviceVariant.GetColorFromArticleNumber(GetArticleNumber());
             return deviceColor ?? ESign.Models.Configurator.Config.Device.DefaultColor;
         }

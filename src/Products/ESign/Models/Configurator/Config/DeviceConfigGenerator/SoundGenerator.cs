@@ -33,7 +33,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
         {
             return new DeviceSound(GetToneModeEnum(), GetVolume(), sound.Frequency1, GetFrequency2(), GetFrequency3(), GetRepeatCount(), GetAfterRepeatPause(), sound.CyclePause, sound.HoldTime)
             {
-                DefaultIdent = sound.Ident,
+                DefaultIdent = sound.IsDefaultSound() ? sound.Ident : null,
                 LengthEnum = length,
                 LoudnessEnum = loudness,
             };
