@@ -24,6 +24,8 @@ namespace IxviDor.Tests
 
             Assert.Equal("{\"version\":5}", Encoding.UTF8.GetString(read.GetFile("configurator.conf")));
             Assert.Equal(new byte[] { 7 }, read.GetFile("configurator_mc55_touch_pro.conf"));
+            read.SetConfiguratorFile(new byte[] { 8 });
+            Assert.Equal(new byte[] { 8 }, new ConfigFile(read.GetBytes()).GetFile("configurator.conf"));
             Assert.Null(new ConfigFile(new byte[] { 1, 2, 3 }).GetFile("configurator.conf"));
         }
 

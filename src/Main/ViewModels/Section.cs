@@ -153,18 +153,19 @@ internal sealed class Section : IDisposable
     {
         var old = _cancellationTokenSource;
         _cancellationTokenSource = new CancellationTokenSource();
+        var cancellationTokenSource = _cancellationTokenSource;
         old?.Cancel();
         old?.Dispose();
 
-        // A cancelled delay skips the continuation entirely. The flag check covers a cancel that
-        // lands after the delay finished but before the UI thread runs it.
+        // A cancelled delay skips the continuation entirely. The flag check on this request's own
+        // source covers a cancel that lands after the delay finished but before the UI thread runs it.
         Task.Delay(200, _cancellationTokenSource.Token)
             .ContinueWith(
                 task1 =>
                 {
                     Current.Dispatcher.Invoke(() =>
                     {
-                        if (_cancellationTokenSource.IsCancellationRequested)
+                        if (cancellationTokenSource.IsCancellationRequested)
                         {
                             return;
                         }

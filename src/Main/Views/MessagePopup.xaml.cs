@@ -109,8 +109,7 @@ public partial class MessagePopup
 
     public void Close()
     {
-        // _shown is reset and the actions run before the popup is closed on the UI thread.
-        InvokeOnClose();
+        // The popup is closed on the UI thread; its close hook resets _shown and runs the actions once.
         Application.Current.Dispatcher.Invoke(_popup!.Close);
     }
 

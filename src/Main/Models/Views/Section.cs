@@ -34,8 +34,8 @@ public class Section : IDisposable
     }
 
     /// <summary>
-    /// Swaps in a stateful duplicate and disposes the replaced control, even when duplication
-    /// throws.
+    /// Swaps in a stateful duplicate and disposes the replaced control. When duplication throws,
+    /// the section keeps its control, so it is not disposed.
     /// </summary>
     public void UpdateLayout()
     {
@@ -49,7 +49,10 @@ public class Section : IDisposable
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                (previousContentControl as IDisposable)?.Dispose();
+                if (ContentControl != previousContentControl)
+                {
+                    (previousContentControl as IDisposable)?.Dispose();
+                }
             });
         }
     }

@@ -39,14 +39,17 @@ public class ViewContext : IDisposable
 
     /// <summary>
     /// The old content is disposed after the new one is shown. Assigning the object already shown
-    /// therefore disposes it.
+    /// keeps it.
     /// </summary>
     private void SetPopupContent(object popupContent)
     {
         var previousPopupContent = _popupContentControl.Content;
         _popupContentControl.Content = popupContent;
 
-        (previousPopupContent as IDisposable)?.Dispose();
+        if (previousPopupContent != popupContent)
+        {
+            (previousPopupContent as IDisposable)?.Dispose();
+        }
     }
 
     public void Dispose()

@@ -28,11 +28,17 @@ namespace IxviDor.Main.Models.Configurator.PrintDocument
 
             var uri = new Uri("memorystream://print-document.xps");
             // The XpsDocument reading the package finds it by this URI in PackageStore. The URI is
-            // registered only for the conversion and removed afterwards.
+            // registered only for the conversion and removed afterwards, also when it fails.
             PackageStore.AddPackage(uri, package);
-            XpsConverter.Convert(new XpsDocument(package, CompressionOption.SuperFast, uri.AbsoluteUri), targetFilePath, 0);
-            PackageStore.RemovePackage(uri);
-            package.Close();
+            try
+            {
+                XpsConverter.Convert(new XpsDocument(package, CompressionOption.SuperFast, uri.AbsoluteUri), targetFilePath, 0);
+            }
+            finally
+            {
+                PackageStore.RemovePackage(uri);
+                package.Close();
+            }
         }
     }
 }

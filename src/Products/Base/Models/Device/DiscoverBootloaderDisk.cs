@@ -6,12 +6,17 @@ namespace IxviDor.Products.Base.Models.Device
     {
         /// <summary>
         /// Returns the root name of the first drive, in drive order, labelled ESIGNBOOT or
-        /// SIGNALBOOT. Returns null if there is none.
+        /// SIGNALBOOT. Returns null if there is none. Drives that are not ready have no label.
         /// </summary>
         public static string Get()
         {
             foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
+                if (!drive.IsReady)
+                {
+                    continue;
+                }
+
                 if (drive.VolumeLabel == "ESIGNBOOT")
                 {
                     return drive.Name;

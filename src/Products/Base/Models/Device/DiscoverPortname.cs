@@ -26,10 +26,13 @@ namespace IxviDor.Products.Base.Models.Device
 
             // Create a ManagementClass instance for Win32_PnPEntity
             using (ManagementClass classInstance = new ManagementClass("Win32_PnPEntity"))
+            // Get all instances of the Win32_PnPEntity class
+            using (ManagementObjectCollection classInstances = classInstance.GetInstances())
             {
-                // Get all instances of the Win32_PnPEntity class
-                foreach (ManagementBaseObject classInstanceInfo in classInstance.GetInstances())
+                foreach (ManagementBaseObject classInstanceInfo in classInstances)
                 {
+                    // Each instance holds COM resources until it is disposed, also when it is skipped.
+                    using ManagementBaseObject instance = classInstanceInfo;
                     // Check if the device is a serial port (ClassGuid = {4D36E978-E325-11CE-BFC1-08002BE10318})
                     object classGuidObj = classInstanceInfo.GetPropertyValue("ClassGuid");
 

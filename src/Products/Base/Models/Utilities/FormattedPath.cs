@@ -36,7 +36,7 @@ namespace IxviDor.Products.Base.Models.Utilities
                 }
 
                 hasBeenTrimmed = true;
-                directory = directory.Substring(0, directory.Length - 1);
+                directory = directory.Substring(0, Math.Max(0, directory.Length - 1));
             } while (directory.Length != 0);
 
             // The directory is used up, so only the marker and file name remain, even if that is

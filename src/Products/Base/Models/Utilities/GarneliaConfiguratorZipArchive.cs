@@ -48,7 +48,9 @@ namespace IxviDor.Products.Base.Models.Utilities
 
         public void SetFile(string filename, byte[] data)
         {
-            // CreateEntry adds a new entry even if one with the same name exists.
+            // CreateEntry adds a new entry even if one with the same name exists, so the entries that
+            // GetFile would find under this name are deleted first.
+            zip.Entries.Where(entry => entry.Name.Equals(filename)).ToList().ForEach(entry => entry.Delete());
             using (var entryStream = zip.CreateEntry(filename, System.IO.Compression.CompressionLevel.Fastest).Open())
             {
                 using (var memStream = new MemoryStream(data))

@@ -79,17 +79,18 @@ namespace IxviDor.Products.Base.Models.Device.RestApi
 
         async void Write(AbstractRequest request)
         {
-            await Task.Run(() =>
+            var response = activeResponse;
+            // Only the write runs on a worker thread; the rest runs back on the queue's thread.
+            if (!await Task.Run(() => connection.Write(request.HttpMessage)))
             {
-                // On a failed write the receiver gets the connection errors and the queue moves
-                // on.
-                if (!connection.Write(request.HttpMessage))
+                // On a failed write the receiver gets the connection errors for its own response,
+                // and the queue moves on if this request has not already left it.
+                request.ResponseReceiver?.OnFailure(response, connection.Errors);
+                if (activeResponse == response)
                 {
-                    request.ResponseReceiver?.OnFailure(activeResponse, connection.Errors);
                     ProgressNext();
-                    return;
                 }
-            });
+            }
         }
 
         void DataReceiverInterface.OnDataReceived(DataReceived dataReceived)
@@ -97,6 +98,12 @@ namespace IxviDor.Products.Base.Models.Device.RestApi
             // The timer is restarted below when more data is needed, so the 30 seconds apply to
             // the gap between chunks, not to the whole response.
             timeoutTimer.Stop();
+
+            // Data or a port event with no request waiting, e.g. after a disconnect, belongs to none.
+            if (activeResponse == null)
+            {
+                return;
+            }
 
             if (hasStateFailed || !dataReceived.Success)
             {

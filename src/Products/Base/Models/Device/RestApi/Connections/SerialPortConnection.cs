@@ -93,16 +93,18 @@ public class SerialPortConnection : AbstractConnection
         catch (UnauthorizedAccessException)
         {
             Errors.Add(string.Format(Properties.Resources.Resources_Device_Error_PortIsInUse, portName));
+            Disconnect();
             return false;
         }
         catch (Exception e)
         {
             Errors.Add(string.Format(Properties.Resources.Resources_Device_Error_ExceptionThrownWhileConnecting,
                 e.Message));
+            Disconnect();
             return false;
         }
 
-        // Handlers are attached only after Open succeeds.
+        // Handlers are attached only after Open succeeds; a port that failed to open is released above.
         stream = port.BaseStream;
         port.DataReceived += Callback_OnDataReceived;
         port.ErrorReceived += Callback_OnErrorReceived;
