@@ -86,6 +86,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
             );
 
             _finalizeButton = new PrimaryButton();
+            _finalizeButton.Visibility = Visibility.Hidden;
             _finalizeButton.SetContent(Properties.Resources.SectionConfigurator_FinalizeButton);
             _finalizeButton.MinWidth = 150;
             _finalizeButton.OnClick(FinalizeButton_OnClick);

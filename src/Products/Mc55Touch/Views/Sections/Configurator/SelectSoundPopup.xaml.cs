@@ -29,6 +29,8 @@ public partial class SelectSoundPopup : IDisposable
     private Image stopImage;
     private Button playButton;
     private readonly WaveOutEvent soundPlayer = new();
+    private Stream? soundStream;
+    private WaveStream? waveStream;
     private bool isSoundPlayerPlaying;
     private readonly Sound initialSound;
     private IxviDor.Products.Mc55Touch.Views.Items.SoundSelectItem defaultSoundSelect;
@@ -133,7 +135,9 @@ public partial class SelectSoundPopup : IDisposable
             return;
         }
 
-        soundPlayer.Init(new LoopedWaveStream(new WaveFileReader(System.Windows.Application.GetResourceStream(Sound.GetDefaults()[defaultSoundSelect.GetSelectedIndex() - 1].Uri).Stream)));
+        soundStream = System.Windows.Application.GetResourceStream(Sound.GetDefaults()[defaultSoundSelect.GetSelectedIndex() - 1].Uri).Stream;
+        waveStream = new LoopedWaveStream(new WaveFileReader(soundStream));
+        soundPlayer.Init(waveStream);
         soundPlayer.Volume = 1.0f; // Set volume to the maximum value
         // The flag is set before Play so a click during startup goes to StopPlayer.
         isSoundPlayerPlaying = true;
@@ -151,6 +155,11 @@ public partial class SelectSoundPopup : IDisposable
             playButton.SetContent(playImage);
             isSoundPlayerPlaying = false;
         });
+        // The handler detaches itself and releases this playback's streams, so neither piles up
+        // across previews.
+        soundPlayer.PlaybackStopped -= SoundPlayer_PlaybackStopped;
+        waveStream?.Dispose();
+        soundStream?.Dispose();
     }
 
     private void StopPlayer()

@@ -28,8 +28,9 @@ public partial class Preview
         
         InitializeComponent();
 
-        // Shortens the path to fit the label, measured with the label's own font family and size.
-        TheLabelTextBlock.Text = FormattedPath.Trim(filePath, TheLabelTextBlock.FontFamily, TheLabelTextBlock.FontSize, TheLabelTextBlock.ActualWidth);
+        // Shortens the path to fit the label, measured with the label's own font family and size,
+        // once laid out (before that, ActualWidth is 0).
+        Loaded += (_, _) => TheLabelTextBlock.Text = FormattedPath.Trim(filePath, TheLabelTextBlock.FontFamily, TheLabelTextBlock.FontSize, TheLabelTextBlock.ActualWidth);
 
         LabelDevice.Content = config.device.GetName();
         // Shows the file's last access time as a long date in the current culture.

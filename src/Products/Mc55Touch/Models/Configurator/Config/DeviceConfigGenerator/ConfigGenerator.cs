@@ -96,7 +96,8 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config.DeviceConfigGene
                 );
 
                 states.Add(new DeviceConfig.State(mcStates));
-                states.Add(new DeviceConfig.State(mcStates));
+                // The second state gets its own off step, so the dead-end flag below marks only the first.
+                states.Add(new DeviceConfig.State([McState.ToDeviceConfig(McState.CreateOffMcState(), config, EnableColorCorrection)]));
             }
 
 
