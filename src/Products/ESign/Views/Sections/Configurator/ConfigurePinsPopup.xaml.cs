@@ -40,8 +40,8 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
             _saveButton.OnClick(delegate
             {
                 // Saving writes the text box values back into the Pin objects passed in. The lists
-                // are indexed in the same order as pins.
-                foreach (Pin pin in pins)
+                // are indexed in the same order as pins; only the first eight pins have text boxes.
+                foreach (Pin pin in pins.Take(_colorTextBoxes.Count))
                 {
                     int index = pins.IndexOf(pin);
                     pin.Color = _colorTextBoxes[index].GetValue();
