@@ -24,9 +24,9 @@ public partial class Preview : UserControl
             
         InitializeComponent();
 
-        // The path is shortened to fit the text block, using its font and the width reported at
-        // this point.
-        TheLabelTextBlock.Text = FormattedPath.Trim(
+        // The path is shortened to fit the text block, using its font and the width it has once
+        // laid out (before that, ActualWidth is 0).
+        Loaded += (_, _) => TheLabelTextBlock.Text = FormattedPath.Trim(
             filePath,
             TheLabelTextBlock.FontFamily,
             TheLabelTextBlock.FontSize,
