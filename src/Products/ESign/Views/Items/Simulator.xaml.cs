@@ -68,6 +68,9 @@ public partial class Simulator : UserControl
     private async Task InitializeAsync()
     {
         await _webView2.WebView.EnsureCoreWebView2Async();
+        // Loaded runs again each time the control is shown again, so the handler is detached
+        // first to keep it attached once.
+        _webView2.WebView.CoreWebView2.WebMessageReceived -= WebView2_OnWebMessageReceived;
         _webView2.WebView.CoreWebView2.WebMessageReceived += WebView2_OnWebMessageReceived;
     }
 
@@ -81,7 +84,7 @@ public partial class Simulator : UserControl
         // even an unchanged config.
         if (args.WebMessageAsJson.Contains("SIMULATOR_READY"))
         {
-            Trace.WriteLine("Simulator ready after " + duration.Seconds + "." + duration.Milliseconds + "s");
+            Trace.WriteLine("Simulator ready after " + (int)duration.TotalSeconds + "." + duration.Milliseconds.ToString("000") + "s");
             _lastDeviceConfigString = null;
             SetConfig(_config, _pinCombination); // Resend current config
         }
@@ -112,18 +115,26 @@ public partial class Simulator : UserControl
                     var sound = Sound.GetDefaultFromIdent(deviceState.Sound.DefaultIdent);
                     // The wave is looped, so only the timer or a stop ends it. An infinite length
                     // plays until muted or until the config changes.
-                    _soundPlayer.Init(new LoopedWaveStream(new WaveFileReader(Application.GetResourceStream(sound.GetUri()).Stream)));
+                    var soundStream = Application.GetResourceStream(sound.GetUri()).Stream;
+                    var waveStream = new LoopedWaveStream(new WaveFileReader(soundStream));
+                    _soundPlayer.Init(waveStream);
                     // Converts a percentage to the 0 to 1 range, so 50 gives 0.5.
                     _soundPlayer.Volume = (float)(SoundLoudness.GetPercentage(deviceState.Sound.LoudnessEnum) / 100d);
                     _hasSoundPlayerStarted = true;
                     _soundPlayer.Play();
                     _cancellationTokenSource = new CancellationTokenSource();
                     // Any stop, including the one in SetConfig, cancels the pending delay, so an
-                    // earlier timer cannot stop a later playback.
-                    _soundPlayer.PlaybackStopped += (o, eventArgs) =>
+                    // earlier timer cannot stop a later playback. The handler then detaches itself
+                    // and releases this playback's streams, so neither piles up across cycles.
+                    EventHandler<StoppedEventArgs>? onStopped = null;
+                    onStopped = (o, eventArgs) =>
                     {
                         _cancellationTokenSource.Cancel();
+                        _soundPlayer.PlaybackStopped -= onStopped;
+                        waveStream.Dispose();
+                        soundStream.Dispose();
                     };
+                    _soundPlayer.PlaybackStopped += onStopped;
                     // After a timed stop the started flag stays true, so the sound does not
                     // restart at later cycles until SetConfig or muting resets it.
                     if (deviceState.Sound.LengthEnum != SoundLengthEnum.ENDLESS)

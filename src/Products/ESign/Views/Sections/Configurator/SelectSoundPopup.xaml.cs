@@ -343,6 +343,8 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
 
         private void StartPlayer()
         {
+            Stream soundStream;
+            WaveStream waveStream;
             if (TypeSelect.GetSelectedIndex() == 0)
             {
                 // The - 1 skips the "no sound" item. Index 0 cannot reach here because
@@ -350,7 +352,9 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
                 Uri data = Sound.GetDefaults()[_defaultSoundSelect.GetSelectedIndex() - 1].GetUri();
                 // The stream loops, so a preview plays until StopPlayer, the length timer or
                 // closing ends it.
-                _soundPlayer.Init(new LoopedWaveStream(new WaveFileReader(Application.GetResourceStream(data).Stream)));
+                soundStream = Application.GetResourceStream(data).Stream;
+                waveStream = new LoopedWaveStream(new WaveFileReader(soundStream));
+                _soundPlayer.Init(waveStream);
             }
             else return;
 
@@ -377,8 +381,10 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
 
 
             // Raised both by StopPlayer and by the length timer. It cancels the pending timer,
-            // restores the play icon and clears the flag on the UI thread.
-            _soundPlayer.PlaybackStopped += (sender, args) =>
+            // restores the play icon and clears the flag on the UI thread, then detaches itself
+            // and releases this preview's streams, so neither piles up across previews.
+            EventHandler<StoppedEventArgs>? onStopped = null;
+            onStopped = (sender, args) =>
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
@@ -386,7 +392,11 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
                     _playButton.SetContent(_playImage);
                     _isSoundPlayerPlaying = false;
                 });
+                _soundPlayer.PlaybackStopped -= onStopped;
+                waveStream.Dispose();
+                soundStream.Dispose();
             };
+            _soundPlayer.PlaybackStopped += onStopped;
 
             _playButton.SetContent(_stopImage);
         }
@@ -452,16 +462,15 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
                 return 0;
             }
 
-            // Empty, non-numeric or out-of-range text becomes 0 instead of throwing. An empty hold
-            // time therefore saves as 0. An empty visible frequency becomes 0 and fails the 245
-            // lower bound.
+            // Empty, non-numeric or out-of-range text becomes -1 instead of throwing, which every
+            // range check in Validate rejects, so such text is never saved.
             try
             {
                 return int.Parse(textbox.GetValue());
             }
             catch (Exception)
             {
-                return 0;
+                return -1;
             }
         }
 
@@ -556,7 +565,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
 
         /// <summary>
         /// Always builds a custom sound from the form fields, whatever tab is selected. Values go
-        /// through the same parsing as Validate, so unparsable text becomes 0.
+        /// through the same parsing as Validate, so unparsable text becomes -1.
         /// </summary>
         public Sound? CreateSound()
         {

@@ -27,7 +27,7 @@ using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.ESign.Views.Sections.Device
 {
-    public partial class Base : AbstractSection
+    public partial class Base : AbstractSection, IDisposable
     {
         private readonly RightIconLink _loadFromDeviceButton;
         private readonly RightIconLink _updateFirmwareButton;
@@ -319,6 +319,15 @@ namespace IxviDor.Products.ESign.Views.Sections.Device
             return new Base();
         }
 
+        /// <summary>
+        /// Called when a duplicate replaces this section, so the replaced one stops polling the
+        /// device.
+        /// </summary>
+        public void Dispose()
+        {
+            _connectTimer.Stop();
+        }
+
         public override void Activate(ViewContext context)
         {
             base.Activate(context);
@@ -371,10 +380,12 @@ namespace IxviDor.Products.ESign.Views.Sections.Device
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     this.FirmwareVersionLabel.Content = version;
+                    // The reconnect runs on the UI thread, like the timer's, so the two cannot
+                    // both pass the active check.
                     Task.Delay(3000).ContinueWith(task =>
                     {
                         ConnectDevice();
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 });
             });
 
