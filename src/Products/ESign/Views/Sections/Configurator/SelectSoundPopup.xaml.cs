@@ -462,15 +462,15 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
                 return 0;
             }
 
-            // Empty, non-numeric or out-of-range text becomes -1 instead of throwing, which every
-            // range check in Validate rejects, so such text is never saved.
+            // Empty text becomes 0, so an empty hold time saves as 0. Non-numeric or out-of-range
+            // text becomes -1 instead of throwing, which every range check in Validate rejects.
             try
             {
                 return int.Parse(textbox.GetValue());
             }
             catch (Exception)
             {
-                return -1;
+                return textbox.GetValue() == "" ? 0 : -1;
             }
         }
 
@@ -565,7 +565,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
 
         /// <summary>
         /// Always builds a custom sound from the form fields, whatever tab is selected. Values go
-        /// through the same parsing as Validate, so unparsable text becomes -1.
+        /// through the same parsing as Validate, so empty text becomes 0 and unparsable text -1.
         /// </summary>
         public Sound? CreateSound()
         {
