@@ -99,8 +99,8 @@ namespace IxviDor.Tests
         [Fact]
         public void OldBrightnessLevelsMigrateToTheFourStepsInBandsOf20()
         {
-            Assert.Equal(new[] { 100, 75, 50, 25, 100 },
-                new[] { 90.0, 70, 50, 33, 150 }.Select(Brightness.GetMigratedLevel));
+            Assert.Equal(new[] { 100, 75, 50, 25, 100, 25, 25 },
+                new[] { 90.0, 70, 50, 33, 150, 20, 0 }.Select(Brightness.GetMigratedLevel));
             Assert.Equal(Brightness.GetLabels()[1], Brightness.GetLabelFromLevel(50));
         }
 

@@ -38,7 +38,8 @@ namespace IxviDor.Products.ESign.Models.Views
                 if (entry.StagesParent == stagesParent)
                 {
                     entry.FinishAction = finishAction;
-                    break;
+                    Progress();
+                    return;
                 }
             }
             _entries.Add(new ConfigPreviewQueueEntry(stagesParent, finishAction));

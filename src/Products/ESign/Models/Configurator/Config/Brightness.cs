@@ -31,7 +31,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
 
         /// <summary>
         /// Maps an old level onto the four levels in steps of 20. Values from 81 to 100 give 100,
-        /// 61 to 80 give 75, 41 to 60 give 50 and 21 to 40 give 25. Anything above 100 gives 100.
+        /// 61 to 80 give 75, 41 to 60 give 50 and 40 or below give 25. Anything above 100 gives 100.
         /// </summary>
         public static int GetMigratedLevel(double oldLevel)
         {
@@ -42,7 +42,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
             }
             if (index >= GetLevels().Count)
             {
-                return GetLevels()[^1];
+                return GetLevels()[0];
             }
             return GetLevels()[GetLevels().Count - 1 - index];
         }

@@ -106,7 +106,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
                 duplicate.PreviewImage = PreviewImage.Duplicate();
             }
             else {
-                duplicate.PreviewImage = new PreviewImage(config, this);
+                duplicate.PreviewImage = new PreviewImage(config, duplicate);
             }
 
             // The copy is renamed so that it does not repeat a state name already in config.

@@ -14,11 +14,15 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
         }
 
         /// <summary>
-        /// Uses the last stage's pin combination. With no stages the index is -1 and the list
-        /// indexer throws.
+        /// Uses the last stage's pin combination. With no stages it falls back to the default, which
+        /// gives a state made only of padding.
         /// </summary>
         protected override PinCombination GetNonAnimatedPinCombination()
         {
+            if (config.GetStages().Count == 0)
+            {
+                return base.GetNonAnimatedPinCombination();
+            }
             return config.GetStages()[config.GetStages().Count - 1].PinCombination;
         }
 

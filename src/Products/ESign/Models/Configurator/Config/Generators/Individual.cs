@@ -160,7 +160,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
             maximumStagesOfMode = Math.Min(maximumStagesOfMode - 1,device.SegmentCount-existingModeAmountOfSegments);
             
             List<State> existingModeStates = GetUniqueStatesFrom(device, existingModeState,existingModeAmountOfSegments);
-            for (int amountOfStages = 1; amountOfStages < maximumStagesOfMode; amountOfStages++)
+            for (int amountOfStages = 1; amountOfStages <= maximumStagesOfMode; amountOfStages++)
             {
                 // Duplicate keeps the trial amounts off the wizard state. Both amounts are set
                 // because the analysed mode may be a filling level or another sub-mode.

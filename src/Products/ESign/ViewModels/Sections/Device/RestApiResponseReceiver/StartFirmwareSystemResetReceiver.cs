@@ -49,7 +49,15 @@ public class StartFirmwareSystemResetReceiver : ResponseReceiverInterface
 
             // The file name is appended directly, so the discovered path must already end with a
             // directory separator.
-            File.WriteAllBytes(diskPath + "esign.uf2", firmwareData);
+            try
+            {
+                File.WriteAllBytes(diskPath + "esign.uf2", firmwareData);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                OnFailure(response, new List<string> { e.Message });
+                return;
+            }
 
             Section.GetInstance().HideLoadIndicator();
             MessagePopup
