@@ -39,7 +39,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
                     if (selectedColor != null)
                     {
                         saveAction(selectedColor);
-                        button.SetBackground(color);
+                        button.SetBackground(selectedColor);
                     }
                     popup.Close();
                 });
