@@ -192,7 +192,7 @@ namespace IxviDor
                 // items on the Templates button are hidden. The result depends only on the product
                 // and the button, so items sharing a button always get the same visibility.
                 if (IxviDor.Main.ViewModels.Section.GetInstance().ActiveProduct == null || 
-                    (IxviDor.Main.ViewModels.Section.GetInstance().ActiveProduct == "MC55TOUCH_PRO" && menuItem.button == ButtonMenuTemplates))
+                    (IxviDor.Main.ViewModels.Section.GetInstance().ActiveProduct == IxviDor.Main.ViewModels.Section.PRODUCT_MC55_TOUCH_S && menuItem.button == ButtonMenuTemplates))
                 {
                     menuItem.Hide();
                 }

@@ -23,7 +23,7 @@ public partial class Base : AbstractSection
         addProductButton.Margin = new Thickness(0, 0, 30, 50);
         addProductButton.OnClick((_, _) =>
         {
-            Section.GetInstance().SetActiveProduct("ESIGN");
+            Section.GetInstance().SetActiveProduct(Section.PRODUCT_ESIGN);
         });
 
         ProductLinkStackPanel.Children.Add(addProductButton);
@@ -36,7 +36,7 @@ public partial class Base : AbstractSection
         mc55TouchPro.Margin = new Thickness(0, 0, 30, 50);
         mc55TouchPro.OnClick((_, _) =>
         {
-            Section.GetInstance().SetActiveProduct("MC55TOUCH_PRO");
+            Section.GetInstance().SetActiveProduct(Section.PRODUCT_MC55_TOUCH_S);
         });
 
         ProductLinkStackPanel.Children.Add(mc55TouchPro);
