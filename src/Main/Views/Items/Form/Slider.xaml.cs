@@ -28,10 +28,10 @@ namespace IxviDor.Main.Views.Items.Form
                 TheLabel.Visibility = Visibility.Collapsed;
             }
             UpdateLabel();
-            TheSlider.ValueChanged += (RoutedPropertyChangedEventHandler<double>) ((object sender, RoutedPropertyChangedEventArgs<double> args) =>
+            TheSlider.ValueChanged += (object sender, RoutedPropertyChangedEventArgs<double> args) =>
             {
                 UpdateLabel();
-            });
+            };
         }
 
         public double GetValue()
