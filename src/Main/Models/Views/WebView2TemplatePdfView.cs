@@ -15,9 +15,7 @@ public static class WebView2TemplatePdfView
         var pdfFile = new Uri("pack://application:,,,/Assets/LegalNotice.pdf");
 
         var template = new WebView2Template(
-            new Uri("pack://application:,,,/Assets/WebViews/PdfView/index.html"))
-        {
-        };
+            new Uri("pack://application:,,,/Assets/WebViews/PdfView/index.html"));
 
         // Embeds the whole PDF as a base64 data URI, so the page needs no file access to show it.
         template.AddReplacement("BASE64DATA", PackUri.ReadBase64FileFrom(pdfFile, "application/pdf"));
