@@ -63,8 +63,6 @@ namespace IxviDor.Main.ViewModels
             Thread.CurrentThread.CurrentUICulture = newCulture;
             Resources.Culture = newCulture;
 
-            var cultures = CultureInfo.GetCultures(CultureTypes.AllCultures);
-
             // Rebuilds View so its item captions come from the new culture.
             InitView();
             
