@@ -87,9 +87,9 @@ namespace IxviDor.Main.ViewModels
         /// Row 0 is a 1px top line, the item at grid index i sits in row 2i+1, and its separator is
         /// in row 2i+2. For example, grid index 2 is in row 5.
         /// </summary>
-        protected int GetRowFromGridIndex(int itemIndex)
+        protected int GetRowFromGridIndex(int gridIndex)
         {
-            return 2 * itemIndex + 1;
+            return 2 * gridIndex + 1;
         }
 
         protected virtual bool HasBottomLine()
@@ -116,15 +116,15 @@ namespace IxviDor.Main.ViewModels
                 // lines never double up.
                 if (gridIndex == 0)
                 {
-                    var border2 = new Border
+                    var borderAbove = new Border
                     {
                         VerticalAlignment = VerticalAlignment.Bottom,
                         HorizontalAlignment = HorizontalAlignment.Stretch,
                         BorderThickness = new Thickness(0.5),
                         BorderBrush = new SolidColorBrush(Color.FromArgb(128, 128, 128, 128))
                     };
-                    contentGrid.Children.Add(border2);
-                    Grid.SetRow(border2, GetRowFromGridIndex(gridIndex) - 1);
+                    contentGrid.Children.Add(borderAbove);
+                    Grid.SetRow(borderAbove, GetRowFromGridIndex(gridIndex) - 1);
 
                 }
                 var border = new Border

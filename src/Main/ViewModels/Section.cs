@@ -161,7 +161,7 @@ internal sealed class Section : IDisposable
         // source covers a cancel that lands after the delay finished but before the UI thread runs it.
         Task.Delay(200, _cancellationTokenSource.Token)
             .ContinueWith(
-                task1 =>
+                _ =>
                 {
                     Current.Dispatcher.Invoke(() =>
                     {
