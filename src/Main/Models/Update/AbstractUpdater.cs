@@ -68,23 +68,23 @@ public class AbstractUpdater
     /// </summary>
     private static bool CompareVersionString(string versionString1, string versionString2)
     {
-        var versionStringBinary1 = GetNumbersFromVersionString(versionString1);
-        var versionStringBinary2 = GetNumbersFromVersionString(versionString2);
+        var versionNumbers1 = GetNumbersFromVersionString(versionString1);
+        var versionNumbers2 = GetNumbersFromVersionString(versionString2);
 
-        if (int.Parse(versionStringBinary1[0]) < int.Parse(versionStringBinary2[0]))
+        if (int.Parse(versionNumbers1[0]) < int.Parse(versionNumbers2[0]))
         {
             return false;
         }
 
-        if (int.Parse(versionStringBinary1[0]) == int.Parse(versionStringBinary2[0]) &&
-            int.Parse(versionStringBinary1[1]) < int.Parse(versionStringBinary2[1]))
+        if (int.Parse(versionNumbers1[0]) == int.Parse(versionNumbers2[0]) &&
+            int.Parse(versionNumbers1[1]) < int.Parse(versionNumbers2[1]))
         {
             return false;
         }
 
-        if (int.Parse(versionStringBinary1[0]) == int.Parse(versionStringBinary2[0]) &&
-            int.Parse(versionStringBinary1[1]) == int.Parse(versionStringBinary2[1]) &&
-            int.Parse(versionStringBinary1[2]) <= int.Parse(versionStringBinary2[2]))
+        if (int.Parse(versionNumbers1[0]) == int.Parse(versionNumbers2[0]) &&
+            int.Parse(versionNumbers1[1]) == int.Parse(versionNumbers2[1]) &&
+            int.Parse(versionNumbers1[2]) <= int.Parse(versionNumbers2[2]))
         {
             return false;
         }
