@@ -57,9 +57,9 @@ namespace IxviDor.Main.Views.Items.Form
             }
             else
             {
-                var value = (int) Math.Floor((TheSlider.Value - TheSlider.Minimum) / TheSlider.TickFrequency);
-                TheLabel.Content = _labels[value];
-                TheSlider.ToolTip = TheLabel.Visibility == Visibility.Collapsed ? _labels[value] : null;
+                var labelIndex = (int) Math.Floor((TheSlider.Value - TheSlider.Minimum) / TheSlider.TickFrequency);
+                TheLabel.Content = _labels[labelIndex];
+                TheSlider.ToolTip = TheLabel.Visibility == Visibility.Collapsed ? _labels[labelIndex] : null;
             }
         }
 

@@ -11,7 +11,7 @@ namespace IxviDor.Main.Views.Items.Popup
     {
         private readonly AbstractSection _currentSection;
         private readonly ViewContext _context;
-        private readonly object _previousPopupContentControl;
+        private readonly object _previousPopupContent;
         private readonly List<Action> _onCloseActions = new List<Action>();
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace IxviDor.Main.Views.Items.Popup
             _currentSection = (AbstractSection) context.SectionContext.GetContentControl().Content;
             if (_currentSection == null)
             {
-                _previousPopupContentControl = context.PopupContent;
+                _previousPopupContent = context.PopupContent;
             }
             else
             {
@@ -77,7 +77,7 @@ namespace IxviDor.Main.Views.Items.Popup
             // visible again only on the section path.
             if (_currentSection == null)
             {
-                _context.PopupContent = _previousPopupContentControl;
+                _context.PopupContent = _previousPopupContent;
                 return;
             }
             _currentSection.Activate(_context);

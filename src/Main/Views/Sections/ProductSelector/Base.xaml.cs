@@ -15,31 +15,31 @@ public partial class Base : AbstractSection
 
         // Each button only passes its product key string to SetActiveProduct. Changing a string
         // changes what that call receives.
-        var addProductButton = new Items.Button();
-        addProductButton.SetContent(new Image
+        var eSignButton = new Items.Button();
+        eSignButton.SetContent(new Image
         {
             Source = (ImageSource)Application.Current.FindResource("ProductSelectorESign"),
         });
-        addProductButton.Margin = new Thickness(0, 0, 30, 50);
-        addProductButton.OnClick((_, _) =>
+        eSignButton.Margin = new Thickness(0, 0, 30, 50);
+        eSignButton.OnClick((_, _) =>
         {
             Section.GetInstance().SetActiveProduct(Section.PRODUCT_ESIGN);
         });
 
-        ProductLinkStackPanel.Children.Add(addProductButton);
+        ProductLinkStackPanel.Children.Add(eSignButton);
 
-        var mc55TouchPro = new Items.Button();
-        mc55TouchPro.SetContent(new Image
+        var mc55TouchProButton = new Items.Button();
+        mc55TouchProButton.SetContent(new Image
         {
             Source = (ImageSource)Application.Current.FindResource("ProductSelectorMc55TouchS"),
         });
-        mc55TouchPro.Margin = new Thickness(0, 0, 30, 50);
-        mc55TouchPro.OnClick((_, _) =>
+        mc55TouchProButton.Margin = new Thickness(0, 0, 30, 50);
+        mc55TouchProButton.OnClick((_, _) =>
         {
             Section.GetInstance().SetActiveProduct(Section.PRODUCT_MC55_TOUCH_S);
         });
 
-        ProductLinkStackPanel.Children.Add(mc55TouchPro);
+        ProductLinkStackPanel.Children.Add(mc55TouchProButton);
     }
 
     public override void Activate(ViewContext context)
