@@ -16,7 +16,7 @@ public partial class Base : AbstractSection, IDisposable
     public Base()
     {
         InitializeComponent();
-        // Each instance builds its own template and web view, so duplicates never share one.
+        // Each instance builds its own web view over the one shared legal notice template.
         _template = WebView2TemplatePdfView.BuildLegalNotice();
         _webView = new WebView2(_template);
         ContentControl.Content = _webView;
