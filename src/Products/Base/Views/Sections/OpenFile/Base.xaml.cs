@@ -88,7 +88,7 @@ namespace IxviDor.Products.Base.Views.Sections.OpenFile
                 
                 // Only files for the active product are previewed. Other products' files do not
                 // count toward the limit.
-                if (Section.GetInstance().ActiveProduct == "ESIGN")
+                if (Section.GetInstance().ActiveProduct == Section.PRODUCT_ESIGN)
                 {
                     // ESign previews also require IsValid, while MC55 Touch Pro previews need only
                     // a non-null config.
@@ -104,7 +104,7 @@ namespace IxviDor.Products.Base.Views.Sections.OpenFile
                         }
                     }
                 }
-                else if (Section.GetInstance().ActiveProduct == "MC55TOUCH_PRO")
+                else if (Section.GetInstance().ActiveProduct == Section.PRODUCT_MC55_TOUCH_S)
                 {
                     if (mc55TouchConfig != null)
                     {
