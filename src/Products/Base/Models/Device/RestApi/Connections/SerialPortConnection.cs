@@ -86,7 +86,7 @@ public class SerialPortConnection : AbstractConnection
         {
             port = new SerialPort(portName, 576000)
             {
-                DtrEnable = true, RtsEnable = true, ReadTimeout = timeout, WriteTimeout = timeout, Handshake = default
+                DtrEnable = true, RtsEnable = true, ReadTimeout = timeout, WriteTimeout = timeout, Handshake = Handshake.None
             };
             port.Open();
         }
