@@ -24,9 +24,9 @@ namespace IxviDor.Products.Base.Models.Device.RestApi.Messages
 
         public string GetOriginalArticleNumber() 
         {
-            var originialArticlenumber = data["articleNumber"];
+            var originalArticleNumber = data["articleNumber"];
             // A JSON number arrives as a long and is converted to text.
-            return originialArticlenumber is string ? originialArticlenumber : originialArticlenumber.ToString();
+            return originalArticleNumber is string ? originalArticleNumber : originalArticleNumber.ToString();
         }
 
         public string GetArticleNumber()
