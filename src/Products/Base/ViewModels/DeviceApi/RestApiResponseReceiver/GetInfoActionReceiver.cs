@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using IxviDor.Products.Base.Models.Configurator.Config;
 using IxviDor.Products.Base.Models.Device.RestApi;
 using IxviDor.Products.Base.Models.Device.RestApi.Responses;
-using DeviceConfig = IxviDor.Products.Base.Models.Device.RestApi.Messages;
+using Messages = IxviDor.Products.Base.Models.Device.RestApi.Messages;
 
 namespace IxviDor.Products.Base.ViewModels.DeviceApi.RestApiResponseReceiver
 {
@@ -12,9 +12,9 @@ namespace IxviDor.Products.Base.ViewModels.DeviceApi.RestApiResponseReceiver
     /// </summary>
     public class GetInfoActionReceiver : ResponseReceiverInterface
     {
-        private Action<DeviceConfig.Info> successAction;
+        private Action<Messages.Info> successAction;
         private Action<List<string>> errorAction;
-        public GetInfoActionReceiver(Action<DeviceConfig.Info> successAction, Action<List<string>> errorAction)
+        public GetInfoActionReceiver(Action<Messages.Info> successAction, Action<List<string>> errorAction)
         {
             this.errorAction = errorAction;
             this.successAction = successAction;
@@ -23,7 +23,7 @@ namespace IxviDor.Products.Base.ViewModels.DeviceApi.RestApiResponseReceiver
         public void OnResponseReceived(AbstractResponse response)
         {
             // The response must be a GetInfo, otherwise the cast throws.
-            DeviceConfig.Info info = ((GetInfo) response).GetMessage();  
+            Messages.Info info = ((GetInfo) response).GetMessage();  
 
             successAction.Invoke(info);
         }
