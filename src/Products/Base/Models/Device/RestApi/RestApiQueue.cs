@@ -118,8 +118,6 @@ namespace IxviDor.Products.Base.Models.Device.RestApi
 
             activeResponse.AddBinaryData(dataReceived.Data);
 
-            activeResponse.GetRaw();
-
             if (activeResponse.IsMessageEndReached())
             {
                 activeResponse.Request.ResponseReceiver?.OnResponseReceived(activeResponse);
