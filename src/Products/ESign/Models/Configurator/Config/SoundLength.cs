@@ -9,11 +9,11 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
         /// Returns the name of the given Enum/Id
         /// </summary>
         /// <returns>The Name of the Enum-Type</returns>
-        public static string GetString(SoundLengthEnum loudnessEnum)
+        public static string GetString(SoundLengthEnum lengthEnum)
         {
             // Every value listed in GetIds, including ENDLESS, needs a case here, otherwise this
             // throws.
-            switch (loudnessEnum)
+            switch (lengthEnum)
             {
                 case SoundLengthEnum.ENDLESS: return Properties.Resources.SoundLength_endless;
                 case SoundLengthEnum.SEC_2: return Properties.Resources.SoundLength_2seconds;
@@ -29,11 +29,11 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
         /// <summary>
         /// return how many Seconds the given Length is
         /// </summary>
-        public static int GetSeconds(SoundLengthEnum loudnessEnum)
+        public static int GetSeconds(SoundLengthEnum lengthEnum)
         {
             // ENDLESS has no case and throws, so callers must handle it before asking for seconds.
             // For example, SEC_30 gives 30.
-            switch (loudnessEnum)
+            switch (lengthEnum)
             {
                 case SoundLengthEnum.SEC_2: return 2;
                 case SoundLengthEnum.SEC_5: return 5;
