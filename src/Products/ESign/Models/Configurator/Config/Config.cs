@@ -236,8 +236,8 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
             {
                 // GetActiveNumber returns the lowest active pin. A stage with no active pin
                 // reports 7 and never matches pins 1 to 6.
-                int number2 = stage.PinCombination.GetActiveNumber();
-                if (number == number2)
+                int activeNumber = stage.PinCombination.GetActiveNumber();
+                if (number == activeNumber)
                 {
                     return stage;
                 }

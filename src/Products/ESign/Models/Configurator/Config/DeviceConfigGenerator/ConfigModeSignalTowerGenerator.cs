@@ -46,20 +46,20 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
             }
 
             var activeState = new State(config, pinCombination);
-            for (int currentStateIndex = 0; currentStateIndex < activeStages.Count; currentStateIndex++)
+            for (int currentStageIndex = 0; currentStageIndex < activeStages.Count; currentStageIndex++)
             {
-                var activeStage = activeStages[currentStateIndex];
+                var activeStage = activeStages[currentStageIndex];
 
                 // For example, 8 segments and 3 stages give boundaries 0, 2, 5 and 8, so the spans
                 // are 2, 3 and 3.
                 var segmentsPerStage = (double) config.GetDevice().SegmentCount / activeStages.Count;
 
-                var currentStateStartSegmentRounded = (int) System.Math.Floor(segmentsPerStage * currentStateIndex);
-                var currentStateEndSegmentRounded = (int) System.Math.Floor(segmentsPerStage * (currentStateIndex + 1));
+                var currentStageStartSegmentRounded = (int) System.Math.Floor(segmentsPerStage * currentStageIndex);
+                var currentStageEndSegmentRounded = (int) System.Math.Floor(segmentsPerStage * (currentStageIndex + 1));
 
                 // A zero-width share is skipped. This happens when there are more stages than
                 // segments, e.g. 2 segments and 3 stages give spans 0, 1 and 1.
-                if (currentStateStartSegmentRounded == currentStateEndSegmentRounded)
+                if (currentStageStartSegmentRounded == currentStageEndSegmentRounded)
                 {
                     continue;
                 }
@@ -69,7 +69,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                 {
                     var emptyStage = GetEmptyStage();
                     activeState.GetStages().Add(emptyStage);
-                    emptyStage.Span = currentStateEndSegmentRounded - currentStateStartSegmentRounded; 
+                    emptyStage.Span = currentStageEndSegmentRounded - currentStageStartSegmentRounded; 
                     continue;
                 }
 
@@ -77,7 +77,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
                 
                 var dummyActiveStage = activeStage.Duplicate();
                 activeState.GetStages().Add(dummyActiveStage);
-                dummyActiveStage.Span = currentStateEndSegmentRounded - currentStateStartSegmentRounded;
+                dummyActiveStage.Span = currentStageEndSegmentRounded - currentStageStartSegmentRounded;
             }
 
             // Covers any segments lost to floating-point rounding at the last boundary.

@@ -91,12 +91,12 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
             foreach (var pinCombination in PinCombination.GetAll())
             {
                 State state = generator.CreateStateFromPinCombination(pinCombination);
-                PinCombination temp = state.PinCombination;
+                PinCombination originalPinCombination = state.PinCombination;
                 // The pin combination is blanked while stringifying, so states that differ only in
                 // it compare equal. It is restored right after.
                 state.PinCombination = new PinCombination(false, false, false, false, false, false);
                 string usedStateString = state.Stringify();
-                state.PinCombination = temp;
+                state.PinCombination = originalPinCombination;
                 // Matching is by containment: a string found inside an already kept one also
                 // counts as a duplicate. The first state in GetAll order is kept.
                 if (stateStrings.FirstOrDefault(text => text.Contains(usedStateString)) == null)
