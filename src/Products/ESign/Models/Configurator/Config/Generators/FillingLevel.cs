@@ -62,7 +62,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
                 Stage stage = CreateStage(config);
                 // ColorMode 1 selects a gradient from Color1 to Color2; any other value uses
                 // Color1 for every stage.
-                if (state.ColorMode == 1)
+                if (state.ColorMode == WizardFillingLevelPopupState.COLOR_MODE_GRADIENT)
                     SetGradientColor(stage, state.Color1, state.Color2, amountOfStages, stageNo);
                 else
                     SetSingleColor(stage, state.Color1);
@@ -103,7 +103,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
             state.Device = device;
             state.Color1 = Color.GetDefaultGreen();
             state.Color2 = Color.GetDefaultRed();
-            state.ColorMode = 1;
+            state.ColorMode = WizardFillingLevelPopupState.COLOR_MODE_GRADIENT;
             state.AmountOfStages = device.SegmentCount;
             state.SegmentAllocationEnum = SegmentAllocationEnum.TOP_DISABLED;
             Models.Configurator.Config.Config generatedConfig = GenerateFromWizard(state);

@@ -154,7 +154,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
        /// </summary>
        private int PredictMaximumAmountOfStages(Device device, WizardIndividualModeEnum mode, int existingModeAmountOfSegments, WizardIndividualModeState existingModeState, WizardIndividualModeState modeStateToAnalyse)
         {
-            int maximumStagesOfMode = new Models.Configurator.Config.Config(modeStateToAnalyse.ModeEnum, device).GetMaximumStages(6);
+            int maximumStagesOfMode = new Models.Configurator.Config.Config(modeStateToAnalyse.ModeEnum, device).GetMaximumStages(Config.STAGE_LIMIT);
             if (mode == WizardIndividualModeEnum.ONE_MODE)
                 return maximumStagesOfMode;
             maximumStagesOfMode = Math.Min(maximumStagesOfMode - 1,device.SegmentCount-existingModeAmountOfSegments);

@@ -101,7 +101,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
             stage6.LightEffectEnum = LightEffectEnum.OFF;
             // GetDefaultFromIdent must find "default-7", because its Ident is read without a null
             // check. The sound plays endlessly at low loudness.
-            stage6.SoundIdent = Sound.GetDefaultFromIdent("default-7").Ident;
+            stage6.SoundIdent = Sound.GetDefaultFromIdent(Sound.IDENT_DEFAULT7).Ident;
             stage6.SoundLoudnessEnum = SoundLoudnessEnum.LOW;
             stage6.SoundLengthEnum = SoundLengthEnum.ENDLESS;
             config.GetStages().Add(stage6);
