@@ -31,7 +31,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerato
             var containsStates = false;
 
             var activeState = new State(config, pinCombination);
-            var difference = new State((Config) config.Duplicate(), pinCombination);
+            var difference = new State(config.Duplicate(), pinCombination);
 
             // Whole segments per stage, and the remainder left over. For example, 10 segments and
             // 3 stages give 3 per stage with 1 left over.
