@@ -309,16 +309,16 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
             switch (mode)
             {
                 case ModeEnum.AUTOSCALE:
-                    configGenerator = new IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator.ConfigModeAutoscaleGenerator(this);
+                    configGenerator = new ConfigModeAutoscaleGenerator(this);
                     break;
                 case ModeEnum.SIGNAL_TOWER:
-                    configGenerator = new IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator.ConfigModeSignalTowerGenerator(this);
+                    configGenerator = new ConfigModeSignalTowerGenerator(this);
                     break;
                 case ModeEnum.FILLING_LEVEL:
-                    configGenerator = new IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator.ConfigModeFillingLevelGenerator(this);
+                    configGenerator = new ConfigModeFillingLevelGenerator(this);
                     break;
                 case ModeEnum.INDIVIDUAL:
-                    configGenerator = new IxviDor.Products.ESign.Models.Configurator.Config.DeviceConfigGenerator.ConfigModeIndividualGenerator(this);
+                    configGenerator = new ConfigModeIndividualGenerator(this);
                     break;
             }
 

@@ -20,7 +20,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
         /// the JSON therefore stays at its type default: null color, brightness 0.0 and Span 0.
         /// </summary>
         [DataMember]
-        private IxviDor.Main.Models.Configurator.Config.Color color = Color.GetDefaultYellowOrange();
+        private Color color = Color.GetDefaultYellowOrange();
         /// <summary>
         /// No range check is made here or in SetBrightness, so any double is stored.
         /// </summary>
@@ -61,7 +61,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config
             PinCombination = pinCombination;
         }
 
-        public IxviDor.Main.Models.Configurator.Config.Color GetColor()
+        public Color GetColor()
         {
             return color;
         }

@@ -12,7 +12,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
 
         public override ModeEnum GetModeEnum()
         {
-            return Models.Configurator.Config.ModeEnum.AUTOSCALE;
+            return ModeEnum.AUTOSCALE;
         }
 
         public override Models.Configurator.Config.Config GenerateDemo()

@@ -12,7 +12,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
 
         public override ModeEnum GetModeEnum()
         {
-            return Models.Configurator.Config.ModeEnum.FILLING_LEVEL;
+            return ModeEnum.FILLING_LEVEL;
         }
 
         public override Models.Configurator.Config.Config GenerateDemo()

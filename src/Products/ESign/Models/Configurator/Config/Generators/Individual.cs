@@ -34,7 +34,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
 
         public override ModeEnum GetModeEnum()
         {
-            return Models.Configurator.Config.ModeEnum.INDIVIDUAL;
+            return ModeEnum.INDIVIDUAL;
         }
 
         public override String GetDescription()

@@ -11,7 +11,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
     {
         public override ModeEnum GetModeEnum()
         {
-            return Models.Configurator.Config.ModeEnum.SIGNAL_TOWER;
+            return ModeEnum.SIGNAL_TOWER;
         }
 
         public override Models.Configurator.Config.Config GenerateDemo()
