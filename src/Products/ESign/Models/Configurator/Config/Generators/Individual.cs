@@ -34,7 +34,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
 
         public override ModeEnum GetModeEnum()
         {
-            return Models.Configurator.Config.ModeEnum.INDIVIDUAL;
+            return ModeEnum.INDIVIDUAL;
         }
 
         public override String GetDescription()
@@ -91,12 +91,12 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
             foreach (var pinCombination in PinCombination.GetAll())
             {
                 State state = generator.CreateStateFromPinCombination(pinCombination);
-                PinCombination temp = state.PinCombination;
+                PinCombination originalPinCombination = state.PinCombination;
                 // The pin combination is blanked while stringifying, so states that differ only in
                 // it compare equal. It is restored right after.
                 state.PinCombination = new PinCombination(false, false, false, false, false, false);
                 string usedStateString = state.Stringify();
-                state.PinCombination = temp;
+                state.PinCombination = originalPinCombination;
                 // Matching is by containment: a string found inside an already kept one also
                 // counts as a duplicate. The first state in GetAll order is kept.
                 if (stateStrings.FirstOrDefault(text => text.Contains(usedStateString)) == null)
@@ -154,7 +154,7 @@ namespace IxviDor.Products.ESign.Models.Configurator.Config.Generators
        /// </summary>
        private int PredictMaximumAmountOfStages(Device device, WizardIndividualModeEnum mode, int existingModeAmountOfSegments, WizardIndividualModeState existingModeState, WizardIndividualModeState modeStateToAnalyse)
         {
-            int maximumStagesOfMode = new Models.Configurator.Config.Config(modeStateToAnalyse.ModeEnum, device).GetMaximumStages(6);
+            int maximumStagesOfMode = new Models.Configurator.Config.Config(modeStateToAnalyse.ModeEnum, device).GetMaximumStages(Config.STAGE_LIMIT);
             if (mode == WizardIndividualModeEnum.ONE_MODE)
                 return maximumStagesOfMode;
             maximumStagesOfMode = Math.Min(maximumStagesOfMode - 1,device.SegmentCount-existingModeAmountOfSegments);
