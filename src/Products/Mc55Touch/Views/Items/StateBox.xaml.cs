@@ -172,16 +172,16 @@ public partial class StateBox : UserControl
             buttonState.OnClick((_, _) =>
                     {
                         var popup = new Main.Views.Items.Popup.Base(600, 430, mcState.GetDescription(), Main.ViewModels.Section.GetInstance().Context);
-                        var colorView = new ConfigureMcStatePopup(mcState);
+                        var configureMcStateView = new ConfigureMcStatePopup(mcState);
 
-                        colorView.OnSave((_, _) =>
+                        configureMcStateView.OnSave((_, _) =>
                             {
                                 _updateAction?.Invoke();
                                 popup.Close();
                             }
                         );
 
-                        popup.AddContent(colorView);
+                        popup.AddContent(configureMcStateView);
                         Main.ViewModels.Section.GetInstance().Context.PopupContent = popup;
                     }
                 );
@@ -370,9 +370,9 @@ public partial class StateBox : UserControl
             return null;
         }
 
-        var button = new ViewModels.Sections.Configurator.SelectSoundButton(Main.ViewModels.Section.GetInstance().Context, v =>
+        var button = new ViewModels.Sections.Configurator.SelectSoundButton(Main.ViewModels.Section.GetInstance().Context, soundEnum =>
             {
-                mcState.sound = v;
+                mcState.sound = soundEnum;
                 _updateAction?.Invoke();
             }
         );

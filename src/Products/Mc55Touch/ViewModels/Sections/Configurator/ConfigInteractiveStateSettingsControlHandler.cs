@@ -61,9 +61,9 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Configurator
             if (stateConfig.Mode != StateConfigModeEnum.BUTTON) {
                 return;
             }
-            StateBox initialStateBox = new StateBox(_config.device, stateInteractive, false, true, BuildInteractive() ? _updateAction : null);
+            StateBox pressedStateBox = new StateBox(_config.device, stateInteractive, false, true, BuildInteractive() ? _updateAction : null);
             AddStateConfigTitle(stateConfig, stateInteractive, stackPanel);
-            stackPanel.Children.Add(initialStateBox);
+            stackPanel.Children.Add(pressedStateBox);
         }
 
         private void AddStateConfigTitle(StateConfig stateConfig, StateInteractive stateInteractive, StackPanel stackPanel)

@@ -108,7 +108,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
                     getConfigReceiver.OnResponseReceived(config);
                     InvokeFinishActions(true);
                 },
-                delegate (AbstractResponse b, List<string> errorMessages)
+                delegate (AbstractResponse failedResponse, List<string> errorMessages)
                 {
                     // Device name, article number and firmware stay visible, but device actions
                     // remain disabled.
@@ -119,7 +119,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
                         new Empty().GenerateDemo(),
                         message.GetFirmwareVersion()
                     );
-                    getConfigReceiver.OnFailure(b, errorMessages);
+                    getConfigReceiver.OnFailure(failedResponse, errorMessages);
                     InvokeFinishActions(false);
                 }
             );
@@ -154,7 +154,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
         {
             // A reply within 500 ms delays stopping the spinner by a full 500 ms. For example, a
             // reply at 120 ms stops it at about 620 ms; a reply at 800 ms stops it at once.
-            bool faseOut = (DateTime.Now - creationTimestamp).TotalMilliseconds < 500;
+            bool isQuickReply = (DateTime.Now - creationTimestamp).TotalMilliseconds < 500;
 
             // Replies may come in off the UI thread. When Application.Current is null, the UI
             // update is skipped.
@@ -174,7 +174,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
                 }
             });
 
-            Task.Delay(faseOut ? 500 : 0).ContinueWith(delegate (Task task)
+            Task.Delay(isQuickReply ? 500 : 0).ContinueWith(delegate (Task task)
             {
                 Application.Current?.Dispatcher.Invoke(delegate
                 {
