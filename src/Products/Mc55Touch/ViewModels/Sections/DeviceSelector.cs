@@ -8,13 +8,13 @@ public class DeviceSelector
     public Select View { get; }
 
     /// <summary>
-    /// Variant 0 means no selection and is replaced by DefaultVariant.
+    /// NONE means no selection and is replaced by DefaultVariant.
     /// </summary>
-    public DeviceSelector(DeviceVariantEnum selectedVariant = 0)
+    public DeviceSelector(DeviceVariantEnum selectedVariant = DeviceVariantEnum.NONE)
     {
         var selectItems = Models.Configurator.Config.Device.GetNames().ConvertAll(input => new Main.Models.Views.SelectItem(input, true));
 
-        if (selectedVariant == 0)
+        if (selectedVariant == DeviceVariantEnum.NONE)
         {
             selectedVariant = Models.Configurator.Config.Device.DefaultVariant;
         }

@@ -22,7 +22,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Items
 {
     public partial class Simulator : IDisposable
     {
-        public string ModeInteractive { get; set; } = "NEVER";
+        public string ModeInteractive { get; set; } = DeviceConfig.MODE_INTERACTIVE_NEVER;
         private Config _config;
         private readonly WebView2 _webView2;
         private readonly WaveOutEvent _soundPlayer = new();

@@ -31,12 +31,12 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
 
         public static State CreateDefaultStateInitial()
         {
-            return new State("Initial");
+            return new State(StateInteractive.DESCRIPTION_INITIAL);
         }
 
         public static State CreateDefaultPressedState()
         {
-            State state = new State("Pressed");
+            State state = new State(StateInteractive.DESCRIPTION_PRESSED);
             state.McStates[0].color = Color.GetDefaultWhite();
             return state;
         }

@@ -51,12 +51,12 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
                     result.StatesInteractive.Add(currentStateInteractive);
                     // State.FromDeviceConfig leaves the description empty, so the fixed names are
                     // restored here.
-                    stateConfiguratorConfig.description = "Initial";
+                    stateConfiguratorConfig.description = StateInteractive.DESCRIPTION_INITIAL;
                 }
 
                 if (stateIndex == 1)
                 {
-                    stateConfiguratorConfig.description = "Pressed";
+                    stateConfiguratorConfig.description = StateInteractive.DESCRIPTION_PRESSED;
                 }
 
                 currentStateInteractive!.States.Add(stateConfiguratorConfig);

@@ -12,7 +12,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config
     public class StateInteractive
     {
         /// <summary>
-        /// Same texts that State and StateConfig write as literal descriptions.
+        /// The descriptions that State and StateConfig give the initial and pressed states.
         /// </summary>
         public const string DESCRIPTION_INITIAL = "Initial";
 

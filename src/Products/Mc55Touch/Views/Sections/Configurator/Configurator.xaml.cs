@@ -19,6 +19,7 @@ using IxviDor.Products.Mc55Touch.ViewModels.Sections.Configurator;
 using IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseReceiver;
 using IxviDor.Products.Mc55Touch.Views.Items;
 using IxviDor.Products.Mc55Touch.Views.Sections.Configurator;
+using DeviceConfig = IxviDor.Products.Mc55Touch.Models.Device.Config.Config;
 using Section = IxviDor.Main.ViewModels.Section;
 
 namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
@@ -76,7 +77,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
             SectionTitleStackPanel.Children.Add(_backToWizardButton);
 
             _simulator = new Simulator(_config);
-            _simulator.ModeInteractive = "NO";
+            _simulator.ModeInteractive = DeviceConfig.MODE_INTERACTIVE_NO;
             SimulatorContent.Content = _simulator;
 
             _configPreviewQueue = new ConfigPreviewQueue(
@@ -206,7 +207,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
             // Running and interactive mode are set together. UpdateSimulator then swaps play for
             // stop.
             _simulationIsRunning = true;
-            _simulator.ModeInteractive = "YES";
+            _simulator.ModeInteractive = DeviceConfig.MODE_INTERACTIVE_YES;
             UpdateSimulator();
         }
 
@@ -320,7 +321,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
 
             InitSettingsControlHandler();
 
-            _simulator.ModeInteractive = "NO";
+            _simulator.ModeInteractive = DeviceConfig.MODE_INTERACTIVE_NO;
             Update();
         }
 
@@ -368,7 +369,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
         private void StopSimulation()
         {
             _simulationIsRunning = false;
-            _simulator.ModeInteractive = "NO";
+            _simulator.ModeInteractive = DeviceConfig.MODE_INTERACTIVE_NO;
         }
 
         /// <summary>

@@ -133,7 +133,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Device
 		        return;
 	        }
 
-	        if (this._isConnected || Main.ViewModels.Section.GetInstance().ActiveProduct is not (null or "MC55TOUCH_PRO"))
+	        if (this._isConnected || Main.ViewModels.Section.GetInstance().ActiveProduct is not (null or Main.ViewModels.Section.PRODUCT_MC55_TOUCH_S))
 	        {
 				return;
 	        }

@@ -11,7 +11,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Configurator.Config.DeviceConfigGene
     /// </summary>
     public class ConfigGenerator
     {
-        public string ModeInteractive { get; set; } = "NO";
+        public string ModeInteractive { get; set; } = DeviceConfig.Config.MODE_INTERACTIVE_NO;
         public PinCombinationDescription? PinCombination { get; set; }
         public bool WriteStateDescription { get; set; }
         public bool EnableColorCorrection { get; set; } = true;

@@ -79,7 +79,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
             if (device.Variant != oldVariant)
             {
                 Section section = Section.GetInstance();
-                Application.Current.Dispatcher.Invoke(() => section.SetActiveProduct("MC55TOUCH_PRO"));
+                Application.Current.Dispatcher.Invoke(() => section.SetActiveProduct(Section.PRODUCT_MC55_TOUCH_S));
                 section.GetNewFileSection().UpdateLayout();
             }
 
@@ -170,7 +170,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Device.RestApiResponseR
 
                 // Only picks a product when none is active yet, so an existing choice is kept.
                 if (isConnected && Section.GetInstance().ActiveProduct == null) {
-                    Section.GetInstance().SetActiveProduct("MC55TOUCH_PRO");
+                    Section.GetInstance().SetActiveProduct(Section.PRODUCT_MC55_TOUCH_S);
                 }
             });
 
