@@ -107,12 +107,12 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Device
 			this.RefreshButtonImage.Source = (ImageSource)Application.Current.FindResource("IconRefreshActive");
 			this.RefreshButton.RenderTransform = this._rotateTransform;
 			this.RefreshButton.RenderTransformOrigin = new Point(0.485, 0.52);
-			this.RefreshButton.Click += new RoutedEventHandler(this.RefreshButton_OnClick);
+			this.RefreshButton.Click += this.RefreshButton_OnClick;
 
 			string versionString = VersionInfo.GetVersion();
 			this.ThisSoftwareVersionLabel.Content = versionString;
             RightIconLink softwareUpdateButton = IconLinkFactory.CreateTextOnly(Properties.Resources.ConfiguratorUpdate_Button);
-			softwareUpdateButton.Click += new RoutedEventHandler(this.SoftwareUpdateButton_OnClick);
+			softwareUpdateButton.Click += this.SoftwareUpdateButton_OnClick;
 			this.BoxThisSoftwareStackPanel.Children.Add(softwareUpdateButton);
 		}
 

@@ -34,7 +34,7 @@ public partial class Base : AbstractSection, IDisposable
     {
         base.Activate(context);
 
-        ((ContentControl)context.SectionContext.GetTitle()).Content = Properties.Resources.SectionNewFile_Title;
+        context.SectionContext.GetTitle().Content = Properties.Resources.SectionNewFile_Title;
     }
 
     public void Dispose()

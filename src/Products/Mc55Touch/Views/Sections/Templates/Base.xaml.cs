@@ -59,7 +59,7 @@ public partial class Base : AbstractSection, IDisposable
     public override void Activate(ViewContext context)
     {
         base.Activate(context);
-        ((ContentControl)context.SectionContext.GetTitle()).Content = Properties.Resources.SectionTemplates_Title;
+        context.SectionContext.GetTitle().Content = Properties.Resources.SectionTemplates_Title;
 
         RebuildPreviews();
     }
