@@ -45,9 +45,7 @@ namespace IxviDor.Products.Mc55Touch.Models.Device.Config
 
         public string Stringify()
         {
-            var currentJson = JSON.Stringify(new DataContractJsonSerializer(typeof(Config)), this);
-
-            return currentJson;
+            return JSON.Stringify(new DataContractJsonSerializer(typeof(Config)), this);
         }
     }
 }

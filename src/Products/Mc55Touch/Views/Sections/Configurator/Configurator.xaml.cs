@@ -61,8 +61,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
             // _config is non-null from here on.
             if (_config == null)
             {
-                var empty = new Empty();
-                _config = empty.GenerateDemo();
+                _config = new Empty().GenerateDemo();
             }
 
             // Named XAML elements used below only exist after this call.

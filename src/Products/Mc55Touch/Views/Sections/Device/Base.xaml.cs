@@ -109,8 +109,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Device
 			this.RefreshButton.RenderTransformOrigin = new Point(0.485, 0.52);
 			this.RefreshButton.Click += this.RefreshButton_OnClick;
 
-			string versionString = VersionInfo.GetVersion();
-			this.ThisSoftwareVersionLabel.Content = versionString;
+			this.ThisSoftwareVersionLabel.Content = VersionInfo.GetVersion();
             RightIconLink softwareUpdateButton = IconLinkFactory.CreateTextOnly(Properties.Resources.ConfiguratorUpdate_Button);
 			softwareUpdateButton.Click += this.SoftwareUpdateButton_OnClick;
 			this.BoxThisSoftwareStackPanel.Children.Add(softwareUpdateButton);
