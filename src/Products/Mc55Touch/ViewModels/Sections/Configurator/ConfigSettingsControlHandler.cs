@@ -106,7 +106,7 @@ namespace IxviDor.Products.Mc55Touch.ViewModels.Sections.Configurator
             };
             // One equal star column per combination; with 4 combinations each tab takes a quarter
             // of the width. An empty list gives no columns and no tabs.
-            foreach (var x in _config.PinCombinationDescriptions)
+            foreach (var pinCombination in _config.PinCombinationDescriptions)
             {
                 headerGrid.ColumnDefinitions.Add(new ColumnDefinition(){Width = new GridLength(1,GridUnitType.Star)});
             }
