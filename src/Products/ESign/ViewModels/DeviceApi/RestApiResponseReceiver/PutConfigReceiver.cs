@@ -39,8 +39,8 @@ namespace IxviDor.Products.ESign.ViewModels.DeviceApi.RestApiResponseReceiver
             requestResetActive = true;
             Task.Delay(1000).ContinueWith(task =>
             {
-                ResetAfterConfigUpload resetReveicer = new ResetAfterConfigUpload(this);
-                Connector.Instance.Execute(new Base.Models.Device.RestApi.Requests.PutSystemReset(resetReveicer, "app"));
+                ResetAfterConfigUpload resetReceiver = new ResetAfterConfigUpload(this);
+                Connector.Instance.Execute(new Base.Models.Device.RestApi.Requests.PutSystemReset(resetReceiver, "app"));
             });
         }
 

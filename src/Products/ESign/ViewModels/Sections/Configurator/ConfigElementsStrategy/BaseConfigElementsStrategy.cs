@@ -42,22 +42,22 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.ConfigElements
             contentColumns = new List<ContentControl>();
             rebuildActions = new List<Action<ContentControl, ContentControl>>();
 
-            Grid grid1 = new Grid();
+            Grid labelsGrid = new Grid();
             RowDefinition rowDefinition = new RowDefinition();
             rowDefinition.Height = new GridLength(1, GridUnitType.Star);
-            grid1.RowDefinitions.Add(rowDefinition);
-            _labelsControl.Content = grid1;
+            labelsGrid.RowDefinitions.Add(rowDefinition);
+            _labelsControl.Content = labelsGrid;
 
-            Grid grid2 = new Grid();
+            Grid contentsGrid = new Grid();
             rowDefinition = new RowDefinition();
             // In INDIVIDUAL mode the first content row sizes to its content; in other modes it
             // fills the available space.
             rowDefinition.Height = new GridLength(1, config.GetMode() == ModeEnum.INDIVIDUAL ? GridUnitType.Auto : GridUnitType.Star);
-            grid2.RowDefinitions.Add(rowDefinition);
+            contentsGrid.RowDefinitions.Add(rowDefinition);
 
-            AddElements(grid1, grid2, config);
+            AddElements(labelsGrid, contentsGrid, config);
             // Assigned only after AddElements has filled the grid.
-            _contentsControl.Content = grid2;
+            _contentsControl.Content = contentsGrid;
         }
 
         public void Rebuild()

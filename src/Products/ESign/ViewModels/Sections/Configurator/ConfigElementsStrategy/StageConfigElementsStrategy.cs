@@ -74,8 +74,8 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.ConfigElements
 
         private void AddStageChangeColorColumn(Grid labelsGrid, Grid contentsGrid, Products.ESign.Models.Configurator.Config.Config config)
         {
-            GridLength _200px = new GridLength(90, GridUnitType.Pixel);
-            AddLabelContentColumn(labelsGrid, contentsGrid, _200px, Resources.SectionConfiguration_ColumnColor, (labelControl, contentControl) =>
+            GridLength gridLength = new GridLength(90, GridUnitType.Pixel);
+            AddLabelContentColumn(labelsGrid, contentsGrid, gridLength, Resources.SectionConfiguration_ColumnColor, (labelControl, contentControl) =>
             {
                 // Colour and brightness controls get the simulator update callback. The other
                 // columns get the general update callback.
@@ -122,8 +122,8 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.ConfigElements
 
         private void AddStagePinColumn(Grid labelsGrid, Grid contentsGrid, Products.ESign.Models.Configurator.Config.Config config)
         {
-            GridLength _40px = new GridLength(1, GridUnitType.Star);
-            AddLabelContentColumn(labelsGrid, contentsGrid, _40px, Resources.SectionConfiguration_ColumnPin, (labelControl, contentControl) =>
+            GridLength star = new GridLength(1, GridUnitType.Star);
+            AddLabelContentColumn(labelsGrid, contentsGrid, star, Resources.SectionConfiguration_ColumnPin, (labelControl, contentControl) =>
             {
                 labelControl.HorizontalAlignment = HorizontalAlignment.Left;
                 ConfigStagePinControl control = new ConfigStagePinControl(config, contentControl, _onUpdate);

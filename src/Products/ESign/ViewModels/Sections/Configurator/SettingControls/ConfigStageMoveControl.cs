@@ -22,16 +22,16 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
         {
             Stage stage = (Stage)item;
             ContentControl contentControl = new ContentControl();
-            Grid grid2 = new Grid();
+            Grid buttonGrid = new Grid();
             RowDefinition rowDefinition = new RowDefinition();
             rowDefinition.Height = new GridLength(1.0, GridUnitType.Star);
-            grid2.RowDefinitions.Add(rowDefinition);
+            buttonGrid.RowDefinitions.Add(rowDefinition);
             rowDefinition = new RowDefinition();
             rowDefinition.Height = new GridLength(1.0, GridUnitType.Star);
-            grid2.RowDefinitions.Add(rowDefinition);
-            AddMoveUpButton(grid2, stage);
-            AddMoveDownButton(grid2, stage);
-            contentControl.Content = grid2;
+            buttonGrid.RowDefinitions.Add(rowDefinition);
+            AddMoveUpButton(buttonGrid, stage);
+            AddMoveDownButton(buttonGrid, stage);
+            contentControl.Content = buttonGrid;
             return contentControl;
         }
 

@@ -73,14 +73,14 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
                 {
                     // The index is read at click time, so it is still correct if the list changed
                     // after the row was built.
-                    int index2 = Config.GetStates().IndexOf(state);
-                    IxviDor.Products.ESign.Models.Configurator.Config.State state2 = state.Duplicate(Config);
+                    int stateIndex = Config.GetStates().IndexOf(state);
+                    IxviDor.Products.ESign.Models.Configurator.Config.State copy = state.Duplicate(Config);
                     // The copy gets the next free pin combination, so it does not share pins with
                     // the original.
-                    state2.PinCombination = Config.GetNextFreePinCombination();
+                    copy.PinCombination = Config.GetNextFreePinCombination();
                     // Inserting at the original's index places the copy before it and moves the
                     // original down by one.
-                    Config.GetStates().Insert(index2, state2);
+                    Config.GetStates().Insert(stateIndex, copy);
                     InvokeOnChange();
                 };
                 stackPanel.Children.Add(button);
