@@ -142,7 +142,7 @@ public partial class Simulator : UserControl
                         // For example, 5 seconds gives a 5000 ms delay. A cancelled delay skips
                         // the stop.
                         Task.Delay(SoundLength.GetSeconds(deviceState.Sound.LengthEnum) * 1000, _cancellationTokenSource.Token).ContinueWith(
-                            delegate(Task task1)
+                            delegate(Task task)
                             {
                                 Application.Current.Dispatcher.Invoke(() =>
                                 {
@@ -224,8 +224,8 @@ public partial class Simulator : UserControl
             };
             
             var propertiesString =  JsonConvert.SerializeObject(properties, Formatting.None);
-            var hexString = (string)JObject.Parse(await _webView2.WebView.CoreWebView2.CallDevToolsProtocolMethodAsync("Page.captureScreenshot", propertiesString)).GetValue("data");
-            var data = new MemoryStream(Convert.FromBase64String(hexString));
+            var base64Data = (string)JObject.Parse(await _webView2.WebView.CoreWebView2.CallDevToolsProtocolMethodAsync("Page.captureScreenshot", propertiesString)).GetValue("data");
+            var data = new MemoryStream(Convert.FromBase64String(base64Data));
             var image = new BitmapImage();
             image.BeginInit();
             image.StreamSource = data;

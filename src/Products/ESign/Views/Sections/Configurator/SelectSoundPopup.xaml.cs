@@ -349,10 +349,10 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
             {
                 // The - 1 skips the "no sound" item. Index 0 cannot reach here because
                 // UpdatePlayButton disables the button for it.
-                Uri data = Sound.GetDefaults()[_defaultSoundSelect.GetSelectedIndex() - 1].GetUri();
+                Uri soundUri = Sound.GetDefaults()[_defaultSoundSelect.GetSelectedIndex() - 1].GetUri();
                 // The stream loops, so a preview plays until StopPlayer, the length timer or
                 // closing ends it.
-                soundStream = Application.GetResourceStream(data).Stream;
+                soundStream = Application.GetResourceStream(soundUri).Stream;
                 waveStream = new LoopedWaveStream(new WaveFileReader(soundStream));
                 _soundPlayer.Init(waveStream);
             }
@@ -371,7 +371,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Configurator
             // marshalled to the UI thread. OnlyOnRanToCompletion keeps a cancelled delay from
             // stopping anything.
             if (_length != SoundLengthEnum.ENDLESS)
-                Task.Delay(SoundLength.GetSeconds(_length) * 1000, cancellationTokenSource.Token).ContinueWith(task1 =>
+                Task.Delay(SoundLength.GetSeconds(_length) * 1000, cancellationTokenSource.Token).ContinueWith(task =>
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {

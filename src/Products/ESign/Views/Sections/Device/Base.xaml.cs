@@ -91,10 +91,10 @@ namespace IxviDor.Products.ESign.Views.Sections.Device
             _openManualButton = IconLinkFactory.CreateOpenManualIconLink();
             _openManualButton.Click += OpenManualButton_OnClick;
             BoxDeviceInformationStackPanel.Children.Add(_openManualButton);
-            RightIconLink tempButton =
+            RightIconLink legalNoticeButton =
                 IconLinkFactory.CreateTextOnly(Properties.Resources.SectionDevice_LinkLegalNotice);
-            tempButton.Click += LegalNoticeButton_OnClick;
-            BoxDeviceInformationStackPanel.Children.Add(tempButton);
+            legalNoticeButton.Click += LegalNoticeButton_OnClick;
+            BoxDeviceInformationStackPanel.Children.Add(legalNoticeButton);
 
             _updateFirmwareButton = IconLinkFactory.CreateTextOnly(Properties.Resources.FirmwareUpdate_Button);
             _updateFirmwareButton.Click += FirmwareUpdateButton_OnClick;

@@ -255,15 +255,15 @@ public partial class WizardIndividual : UserControl
 		SecondaryColorIndicator.Children.Clear();
 		for (int i = 0; i < _popupState.secondaryModeState.GetColors().Count; i++)
 		{
-			Color color2 = _popupState.secondaryModeState.GetColors()[i];
-			global::IxviDor.Main.Views.Items.ColoredButton coloredButton2 = new WizardColorButton().Build(color2, delegate
+			Color color = _popupState.secondaryModeState.GetColors()[i];
+			global::IxviDor.Main.Views.Items.ColoredButton coloredButton = new WizardColorButton().Build(color, delegate
 			{
 			});
-			coloredButton2.ClearStyles();
-			coloredButton2.Width = SecondaryColorIndicator.Width;
-			coloredButton2.Height = SecondaryColorIndicator.Height / (double)_popupState.secondaryModeState.GetColors().Count;
-			coloredButton2.IsHitTestVisible = false;
-			SecondaryColorIndicator.Children.Add(coloredButton2);
+			coloredButton.ClearStyles();
+			coloredButton.Width = SecondaryColorIndicator.Width;
+			coloredButton.Height = SecondaryColorIndicator.Height / (double)_popupState.secondaryModeState.GetColors().Count;
+			coloredButton.IsHitTestVisible = false;
+			SecondaryColorIndicator.Children.Add(coloredButton);
 		}
 	}
 

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using IxviDor.Main.ViewModels;
 using ViewContext = IxviDor.Main.Models.Views.ViewContext;
-using DeviceSelectorTmp = IxviDor.Products.ESign.ViewModels.Sections.DeviceSelector;
+using DeviceSelector = IxviDor.Products.ESign.ViewModels.Sections.DeviceSelector;
 using Resources = IxviDor.Properties.Resources;
 using DeviceModel = IxviDor.Products.ESign.Models.Configurator.Config.Device;
 using ModeEnum = IxviDor.Products.ESign.Models.Configurator.Config.ModeEnum;
@@ -21,7 +21,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Templates;
 
 public partial class Base : AbstractSection, IDisposable
 {
-    private readonly DeviceSelectorTmp _deviceSelector;
+    private readonly DeviceSelector _deviceSelector;
 
     private DeviceVariantEnum _deviceVariantEnum;
     private string _deviceColor;
@@ -61,7 +61,7 @@ public partial class Base : AbstractSection, IDisposable
         // PreviewPanel are used.
         InitializeComponent();
 
-        _deviceSelector = new DeviceSelectorTmp(_deviceVariantEnum, null);
+        _deviceSelector = new DeviceSelector(_deviceVariantEnum, null);
         _deviceSelector.View.OnChange(DeviceSelector_OnChange);
         DeviceSelectorContent.Content = _deviceSelector.View;
 
