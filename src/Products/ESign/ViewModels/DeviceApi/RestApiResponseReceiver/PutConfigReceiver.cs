@@ -7,6 +7,7 @@ using IxviDor.Products.Base.Models.Device.RestApi;
 using IxviDor.Products.Base.Models.Device.RestApi.Requests;
 using IxviDor.Products.Base.Models.Device.RestApi.Responses;
 using IxviDor.Products.ESign.Models.Device;
+using IxviDor.Products.ESign.Models.Device.RestApi;
 
 namespace IxviDor.Products.ESign.ViewModels.DeviceApi.RestApiResponseReceiver
 {
@@ -40,7 +41,7 @@ namespace IxviDor.Products.ESign.ViewModels.DeviceApi.RestApiResponseReceiver
             Task.Delay(1000).ContinueWith(task =>
             {
                 ResetAfterConfigUpload resetReceiver = new ResetAfterConfigUpload(this);
-                Connector.Instance.Execute(new Base.Models.Device.RestApi.Requests.PutSystemReset(resetReceiver, "app"));
+                Connector.Instance.Execute(new Base.Models.Device.RestApi.Requests.PutSystemReset(resetReceiver, SystemResetTypes.TO_NORMAL));
             });
         }
 

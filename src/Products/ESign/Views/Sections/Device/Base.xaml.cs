@@ -16,6 +16,7 @@ using IxviDor.Main.Views.Items;
 using IxviDor.Products.Base.Models.Device.RestApi.Requests;
 using IxviDor.Products.Base.ViewModels.Sections;
 using IxviDor.Products.ESign.Models.Device;
+using IxviDor.Products.ESign.Models.Device.RestApi;
 using IxviDor.Products.ESign.Models.Device.RestApi.Requests;
 using IxviDor.Products.ESign.Models.Update;
 using IxviDor.Products.ESign.Views.Items;
@@ -389,7 +390,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Device
                 });
             });
 
-            Connector.Instance.Execute(new PutSystemReset(handler, "uf2"));
+            Connector.Instance.Execute(new PutSystemReset(handler, SystemResetTypes.TO_BOOTLOADER_DRIVE));
         }
     }
 }

@@ -215,7 +215,7 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
             // the select.
             if (_amountOfStagesSlider.GetValue() == 1)
             {
-                _colorModeSelect.SelectedIndex = 0;
+                _colorModeSelect.SelectedIndex = WizardFillingLevelPopupState.COLOR_MODE_DEFAULT;
                 _colorModeSelect.IsEnabled = false;
                 _colorModeSelect.Opacity = Opacity_Disabled;
                 ColorModeLabel.Opacity = Opacity_Disabled;
@@ -241,11 +241,11 @@ namespace IxviDor.Products.ESign.Views.Sections.NewFile
             {
                 // Single colour hides the gradient label and the second colour button at
                 // Children[2].
-                case 0:
+                case WizardFillingLevelPopupState.COLOR_MODE_DEFAULT:
                     ColorGradientLabel.Opacity = Opacity_Hidden;
                     ColorStackPanel.Children[2].Opacity = Opacity_Hidden;
                     break;
-                case 1:
+                case WizardFillingLevelPopupState.COLOR_MODE_GRADIENT:
                     ColorGradientLabel.Opacity = Opacity_Visible_And_Enabled;
                     ColorStackPanel.Children[2].Opacity = Opacity_Visible_And_Enabled;
                     break;

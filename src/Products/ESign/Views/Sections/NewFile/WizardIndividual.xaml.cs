@@ -231,8 +231,8 @@ public partial class WizardIndividual : UserControl
 		SecondaryTitle.Content = (_popupState.secondaryModeState.IsPredefined ? Mode.GetLabel(_popupState.secondaryModeState.ModeEnum) : global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_SecondaryMode_Title);
 		_secondaryModeSelect.Visibility = (_popupState.secondaryModeState.IsPredefined ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible);
 		_secondaryModeSelect.TriggerOnChange();
-		// The preset panel is hidden only when Mode has the enum's zero value.
-		PreconfigPanel.Visibility = ((_popupState.Mode != 0) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
+		// The preset panel is hidden only when Mode is NO_WIZARD.
+		PreconfigPanel.Visibility = ((_popupState.Mode != WizardIndividualModeEnum.NO_WIZARD) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
 		SecondaryBorder.Visibility = (_popupState.Mode == WizardIndividualModeEnum.TWO_MODES) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 		PrimaryColorIndicator.Children.Clear();
 		for (int i = 0; i < _popupState.primaryModeState.GetColors().Count; i++)

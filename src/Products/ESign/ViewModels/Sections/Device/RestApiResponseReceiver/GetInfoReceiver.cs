@@ -71,7 +71,7 @@ public class GetInfoReceiver : ResponseReceiverInterface
         string color = DeviceVariant.GetColorFromArticleNumber(info.GetArticleNumber());
         if (color == null)
         {
-            color = "black"; // default color if product is not yet launched or no article number is stored on device
+            color = Device.COLOR_BLACK; // default color if product is not yet launched or no article number is stored on device
         }
 
         Device device = Device.GetFromVariantAndColor((DeviceVariantEnum) info.GetHardwareVariant(),
