@@ -108,7 +108,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.NewFile
             // takes the colour of generated stage i.
             initialState.AmountOfStages = config.GetStages().Count;
 
-            Config generatedConfig = ((FillingLevel)_generator).GenerateFromWizard((WizardPopupStateInterface)initialState);
+            Config generatedConfig = ((FillingLevel)_generator).GenerateFromWizard(initialState);
             foreach (Stage configStage in config.GetStages())
             {
                 var generatedStage = generatedConfig.GetStages()[config.GetStages().IndexOf(configStage)];

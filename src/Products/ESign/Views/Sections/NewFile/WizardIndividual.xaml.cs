@@ -51,13 +51,13 @@ public partial class WizardIndividual : UserControl
 		ConfigStackPanel.Children.Insert(1, deviceSelector.View);
 		System.Collections.Generic.List<SelectItem> selectItems = new System.Collections.Generic.List<SelectItem>
 		{
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_NoWizard, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelAutoScale, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardAutoscaleFillingLevel, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelSignalTower, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardSignalTowerFillingLevel, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard1Mode, true),
-			new SelectItem(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard2Modes, true)
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_NoWizard, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelAutoScale, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardAutoscaleFillingLevel, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardFillingLevelSignalTower, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_WizardSignalTowerFillingLevel, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard1Mode, true),
+			new SelectItem(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_TypeOfConfiguration_Wizard2Modes, true)
 		};
 		Select configSelector = new Select(selectItems, _popupState.ConfigIndex);
 		configSelector.Margin = new System.Windows.Thickness(0.0, 0.0, 0.0, 10.0);
@@ -126,7 +126,7 @@ public partial class WizardIndividual : UserControl
 		Update();
 		_saveButton = new Button();
 		SaveControls.Content = _saveButton;
-		_saveButton.SetContent(global::IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SaveButton);
+		_saveButton.SetContent(IxviDor.Properties.Resources.SectionNewFile_WizardFillingLevel_SaveButton);
 	}
 
 	private void AddSecondaryModeControls()
@@ -182,12 +182,12 @@ public partial class WizardIndividual : UserControl
 			ButtonSmall btnConfigure = new ButtonSmall();
 			btnConfigure.MaxWidth = 300.0;
 			btnConfigure.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
-			btnConfigure.SetContent(string.Format(global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_ButtonConfigureMode, modeName));
+			btnConfigure.SetContent(string.Format(IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_ButtonConfigureMode, modeName));
 			btnConfigure.OnClick(delegate
 			{
 				if (modeState.ModeEnum == ModeEnum.FILLING_LEVEL)
 				{
-					Popup popupFillingLevel = new Popup(650, 430, global::IxviDor.Properties.Resources.Modes_FillingLevel_Title, _viewContext);
+					Popup popupFillingLevel = new Popup(650, 430, IxviDor.Properties.Resources.Modes_FillingLevel_Title, _viewContext);
 					// maxAmountOfStages is evaluated on click, so the limit reflects the device
 					// and segment count at that moment.
 					WizardFillingLevel wizardFillingLevel = new WizardFillingLevel(modeState.fillingLevelPopupState, isSubWizard: true, maxAmountOfStages.Invoke());
@@ -225,10 +225,10 @@ public partial class WizardIndividual : UserControl
 		// replaced with it.
 		Models.Configurator.Config.Config config = _generator.GenerateFromWizard(_popupState);
 		_simulator.SetConfig(config);
-		PrimaryTitle.Content = (_popupState.primaryModeState.IsPredefined ? Mode.GetLabel(_popupState.primaryModeState.ModeEnum) : global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_PrimaryMode_Title);
+		PrimaryTitle.Content = (_popupState.primaryModeState.IsPredefined ? Mode.GetLabel(_popupState.primaryModeState.ModeEnum) : IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_PrimaryMode_Title);
 		_primaryModeSelect.Visibility = (_popupState.primaryModeState.IsPredefined ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible);
 		_primaryModeSelect.TriggerOnChange();
-		SecondaryTitle.Content = (_popupState.secondaryModeState.IsPredefined ? Mode.GetLabel(_popupState.secondaryModeState.ModeEnum) : global::IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_SecondaryMode_Title);
+		SecondaryTitle.Content = (_popupState.secondaryModeState.IsPredefined ? Mode.GetLabel(_popupState.secondaryModeState.ModeEnum) : IxviDor.Properties.Resources.SectionNewFile_WizardIndividual_SecondaryMode_Title);
 		_secondaryModeSelect.Visibility = (_popupState.secondaryModeState.IsPredefined ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible);
 		_secondaryModeSelect.TriggerOnChange();
 		// The preset panel is hidden only when Mode is NO_WIZARD.
@@ -238,7 +238,7 @@ public partial class WizardIndividual : UserControl
 		for (int i = 0; i < _popupState.primaryModeState.GetColors().Count; i++)
 		{
 			Color color = _popupState.primaryModeState.GetColors()[i];
-			global::IxviDor.Main.Views.Items.ColoredButton coloredButton = new WizardColorButton().Build(color, delegate
+			IxviDor.Main.Views.Items.ColoredButton coloredButton = new WizardColorButton().Build(color, delegate
 			{
 			});
 			coloredButton.ClearStyles();
@@ -249,19 +249,19 @@ public partial class WizardIndividual : UserControl
 			// Each color takes an equal slice of the indicator height; for example, a height of 30
 			// with 3 colors gives 10 per color. With no colors the loop does not run, so nothing
 			// is divided.
-			coloredButton.Height = PrimaryColorIndicator.Height / (double)_popupState.primaryModeState.GetColors().Count;
+			coloredButton.Height = PrimaryColorIndicator.Height / _popupState.primaryModeState.GetColors().Count;
 			PrimaryColorIndicator.Children.Add(coloredButton);
 		}
 		SecondaryColorIndicator.Children.Clear();
 		for (int i = 0; i < _popupState.secondaryModeState.GetColors().Count; i++)
 		{
 			Color color = _popupState.secondaryModeState.GetColors()[i];
-			global::IxviDor.Main.Views.Items.ColoredButton coloredButton = new WizardColorButton().Build(color, delegate
+			IxviDor.Main.Views.Items.ColoredButton coloredButton = new WizardColorButton().Build(color, delegate
 			{
 			});
 			coloredButton.ClearStyles();
 			coloredButton.Width = SecondaryColorIndicator.Width;
-			coloredButton.Height = SecondaryColorIndicator.Height / (double)_popupState.secondaryModeState.GetColors().Count;
+			coloredButton.Height = SecondaryColorIndicator.Height / _popupState.secondaryModeState.GetColors().Count;
 			coloredButton.IsHitTestVisible = false;
 			SecondaryColorIndicator.Children.Add(coloredButton);
 		}

@@ -93,8 +93,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
                 // The icon shares the grid cell with the swatch and is added after it, so it would
                 // take the clicks without this.
                 image.IsHitTestVisible = false;
-                Image element2 = image;
-                control.Children.Add(element2);
+                control.Children.Add(image);
             }
 
             contentControl.Content = control;
