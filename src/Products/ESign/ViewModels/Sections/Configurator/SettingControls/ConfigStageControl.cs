@@ -39,7 +39,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
             image.Height = 10.0;
             // Only the last row gets an extra add button, and only while the count is not yet the
             // maximum.
-            if (index == GetItems().Count - 1 && GetItems().Count != Config.GetMaximumStages(6))
+            if (index == GetItems().Count - 1 && GetItems().Count != Config.GetMaximumStages(Config.STAGE_LIMIT))
             {
                 Image image2 = new Image();
                 image2.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
@@ -85,7 +85,7 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
                 Grid.SetRow(button, GetRowFromGridIndex(GetGridIndexFromItemIndex(index)));
             }
 
-            if (GetItems().Count != Config.GetMaximumStages(6))
+            if (GetItems().Count != Config.GetMaximumStages(Config.STAGE_LIMIT))
             {
                 Image image3 = new Image();
                 image3.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
