@@ -41,27 +41,27 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
             // maximum.
             if (index == GetItems().Count - 1 && GetItems().Count != Config.GetMaximumStages(Config.STAGE_LIMIT))
             {
-                Image image2 = new Image();
-                image2.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
-                image2.VerticalAlignment = VerticalAlignment.Center;
-                image2.HorizontalAlignment = HorizontalAlignment.Center;
-                image2.Width = 10.0;
-                image2.Height = 10.0;
-                ButtonSmall buttonSmall = new ButtonSmall();
-                buttonSmall.SetContent(image2);
-                buttonSmall.VerticalAlignment = VerticalAlignment.Top;
+                Image appendImage = new Image();
+                appendImage.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
+                appendImage.VerticalAlignment = VerticalAlignment.Center;
+                appendImage.HorizontalAlignment = HorizontalAlignment.Center;
+                appendImage.Width = 10.0;
+                appendImage.Height = 10.0;
+                ButtonSmall appendButton = new ButtonSmall();
+                appendButton.SetContent(appendImage);
+                appendButton.VerticalAlignment = VerticalAlignment.Top;
                 // The negative top margin and the row span of 2 from the row above make the button
                 // sit on the border between rows.
-                buttonSmall.Margin = new Thickness(-0.0, -11.0, 0.0, 0);
-                buttonSmall.OnClick(delegate (object sender, RoutedEventArgs args)
+                appendButton.Margin = new Thickness(-0.0, -11.0, 0.0, 0);
+                appendButton.OnClick(delegate (object sender, RoutedEventArgs args)
                 {
                     // Inserting at the item count puts the new stage after the last row.
                     Config.GetStages().Insert(GetItems().Count, new Stage(GetNextFreePinCombination()));
                     InvokeOnChange();
                 });
-                grid.Children.Add(buttonSmall);
-                Grid.SetRow(buttonSmall, GetRowFromGridIndex(GetGridIndexFromItemIndex(index)) - 1);
-                Grid.SetRowSpan(buttonSmall, 2);
+                grid.Children.Add(appendButton);
+                Grid.SetRow(appendButton, GetRowFromGridIndex(GetGridIndexFromItemIndex(index)) - 1);
+                Grid.SetRowSpan(appendButton, 2);
             }
 
             // Remove is offered only when more than one item exists, so the list can never be
@@ -87,18 +87,18 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
 
             if (GetItems().Count != Config.GetMaximumStages(Config.STAGE_LIMIT))
             {
-                Image image3 = new Image();
-                image3.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
-                image3.VerticalAlignment = VerticalAlignment.Center;
-                image3.HorizontalAlignment = HorizontalAlignment.Center;
-                image3.Width = 10.0;
-                image3.Height = 10.0;
+                Image insertImage = new Image();
+                insertImage.Source = (Application.Current.FindResource("IconNewActive") as ImageSource);
+                insertImage.VerticalAlignment = VerticalAlignment.Center;
+                insertImage.HorizontalAlignment = HorizontalAlignment.Center;
+                insertImage.Width = 10.0;
+                insertImage.Height = 10.0;
 
-                ButtonSmall buttonSmall2 = new ButtonSmall();
-                buttonSmall2.SetContent(image3);
-                buttonSmall2.VerticalAlignment = VerticalAlignment.Top;
-                buttonSmall2.Margin = new Thickness(-0.0, -11.0, 0.0, 0);
-                buttonSmall2.OnClick(delegate (object sender, RoutedEventArgs args)
+                ButtonSmall insertButton = new ButtonSmall();
+                insertButton.SetContent(insertImage);
+                insertButton.VerticalAlignment = VerticalAlignment.Top;
+                insertButton.Margin = new Thickness(-0.0, -11.0, 0.0, 0);
+                insertButton.OnClick(delegate (object sender, RoutedEventArgs args)
                 {
                     // Inserting at this row's index places the new stage before the current one,
                     // which moves down by one. For example, with index 2 the new stage becomes
@@ -106,13 +106,13 @@ namespace IxviDor.Products.ESign.ViewModels.Sections.Configurator.SettingControl
                     Config.GetStages().Insert(index, new Stage(GetNextFreePinCombination()));
                     InvokeOnChange();
                 });
-                grid.Children.Add(buttonSmall2);
-                Grid.SetRow(buttonSmall2, GetRowFromGridIndex(GetGridIndexFromItemIndex(index)) + 1);
+                grid.Children.Add(insertButton);
+                Grid.SetRow(insertButton, GetRowFromGridIndex(GetGridIndexFromItemIndex(index)) + 1);
                 // The first row spans only one row. The others span two so the button lands on the
                 // border between rows.
                 if (index != 0)
                 {
-                    Grid.SetRowSpan(buttonSmall2, 2);
+                    Grid.SetRowSpan(insertButton, 2);
                 }
             }
             return null;
