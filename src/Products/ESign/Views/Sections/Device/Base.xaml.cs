@@ -127,7 +127,7 @@ namespace IxviDor.Products.ESign.Views.Sections.Device
         private void ConnectDeviceFromTimer()
         {
             if (_isConnected || (Section.GetInstance().ActiveProduct != null &&
-                Section.GetInstance().ActiveProduct != "ESIGN"))
+                Section.GetInstance().ActiveProduct != Section.PRODUCT_ESIGN))
             {
                 return;
             }

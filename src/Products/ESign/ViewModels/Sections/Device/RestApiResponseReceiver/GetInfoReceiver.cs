@@ -89,7 +89,7 @@ public class GetInfoReceiver : ResponseReceiverInterface
         if (device.Variant != priorVariant || device.GetColor() != priorColor)
         {
             Section section = Main.ViewModels.Section.GetInstance();
-            section.SetActiveProduct("ESIGN");
+            section.SetActiveProduct(Main.ViewModels.Section.PRODUCT_ESIGN);
             section.GetNewFileSection().UpdateLayout();
         }
 
@@ -148,7 +148,7 @@ public class GetInfoReceiver : ResponseReceiverInterface
             // A product is set only when none is active yet, so an existing choice is kept.
             if (isConnected && Main.ViewModels.Section.GetInstance().ActiveProduct == null)
             {
-                Main.ViewModels.Section.GetInstance().SetActiveProduct("ESIGN");
+                Main.ViewModels.Section.GetInstance().SetActiveProduct(Main.ViewModels.Section.PRODUCT_ESIGN);
             }
         });
 
