@@ -36,7 +36,7 @@ namespace IxviDor
         private readonly Section _mc55TouchProConfiguratorSection;
         private readonly Section _openFileSection;
         private readonly Section _legalNoticeSection;
-        private readonly Section _helpPnpNnpSection;
+        private readonly Section _helpPnpNpnSection;
         private readonly Section _productSelectorSection;
         private readonly ViewContext _context;
 
@@ -115,9 +115,9 @@ namespace IxviDor
             _legalNoticeSection = new Section(null, _legalNoticeSectionContent);
             IxviDor.Main.ViewModels.Section.GetInstance().SectionLegalNotice = _legalNoticeSection;
 
-            // Also has no menu item; it is reached only through SectionHelpPnpNnp.
-            _helpPnpNnpSection = new Section(null, new Products.Mc55Touch.Views.Sections.HelpPnpNpn.Base());
-            IxviDor.Main.ViewModels.Section.GetInstance().SectionHelpPnpNnp = _helpPnpNnpSection;
+            // Also has no menu item; it is reached only through SectionHelpPnpNpn.
+            _helpPnpNpnSection = new Section(null, new Products.Mc55Touch.Views.Sections.HelpPnpNpn.Base());
+            IxviDor.Main.ViewModels.Section.GetInstance().SectionHelpPnpNpn = _helpPnpNpnSection;
 
             _productSelectorSection = new Section
             (
@@ -262,7 +262,7 @@ namespace IxviDor
             _openFileSection?.Dispose();
             _legalNoticeSection?.Dispose();
             _legalNoticeSectionContent?.Dispose();
-            _helpPnpNnpSection?.Dispose();
+            _helpPnpNpnSection?.Dispose();
             _productSelectorSection?.Dispose();
             
             _context?.Dispose();

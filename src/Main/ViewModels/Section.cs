@@ -77,7 +77,7 @@ internal sealed class Section : IDisposable
     public Models.Views.Section SectionTemplates { private get; set; }
     public Models.Views.Section SectionTemplatesMc55TouchPro { get; set; }
     public Models.Views.Section SectionLegalNotice { get; set; }
-    public Models.Views.Section SectionHelpPnpNnp { get; set; }
+    public Models.Views.Section SectionHelpPnpNpn { get; set; }
     public Models.Views.Section ProductSelector { get; set; }
 
     /// <summary>
@@ -97,7 +97,7 @@ internal sealed class Section : IDisposable
             SectionTemplates,
             SectionTemplatesMc55TouchPro,
             SectionLegalNotice,
-            SectionHelpPnpNnp,
+            SectionHelpPnpNpn,
             ProductSelector
         };
     }
@@ -295,8 +295,8 @@ internal sealed class Section : IDisposable
         SectionLegalNotice?.Dispose();
         SectionLegalNotice = null;
 
-        SectionHelpPnpNnp?.Dispose();
-        SectionHelpPnpNnp = null;
+        SectionHelpPnpNpn?.Dispose();
+        SectionHelpPnpNpn = null;
 
         ProductSelector?.Dispose();
         ProductSelector = null;

@@ -212,7 +212,7 @@ namespace IxviDor.Products.Mc55Touch.Views.Sections.Configurator
 
         private static void OutputModeHelpButton_OnClick(object sender, RoutedEventArgs e)
         {
-            Section.GetInstance().Activate(Section.GetInstance().SectionHelpPnpNnp);
+            Section.GetInstance().Activate(Section.GetInstance().SectionHelpPnpNpn);
         }
 
         private void OutputModeButton_OnClick(object sender, RoutedEventArgs args)
